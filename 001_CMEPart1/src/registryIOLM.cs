@@ -1,0 +1,181 @@
+using System;
+using System.Windows.Forms;
+using System.Security;
+using Microsoft.Win32;
+using System.Linq;
+using System.Data;
+
+namespace CME_Part1
+{
+    /// <summary>
+    /// Helpers for keys under HKEY_LOCAL_MACHINE. Paths are relative to that hive, and most
+    /// failures come back as null, an empty array or zero instead of an exception.
+    /// </summary>
+    class registryIOLM
+    {
+        /// <summary>
+        /// Opens the key for writing and creates it and any missing parents. Returns null when
+        /// creation throws, so callers get null rather than an exception.
+        /// </summary>
+        public static RegistryKey registry_key_writer(string registryPath)
+        {
+            RegistryKey myregkey = null;
+            try
+            {
+                myregkey = Registry.LocalMachine.CreateSubKey(registryPath);
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+                // Ignore the problem, sometimes we cant access a specific registry, but it does not matter.
+            }
+            catch
+            {
+            }
+            return myregkey;
+        }
+
+        /// <summary>
+        /// A null valueToSet writes the key's default value. If the key could not be opened, this
+        /// throws a NullReferenceException.
+        /// </summary>
+        public static void registry_value_writer(string registryPath, string value, string valueToSet = null)
+        {
+            RegistryKey myregkey1 = registry_key_writer(registryPath);
+            myregkey1.SetValue(valueToSet, value);
+        }
+
+        /// <summary>
+        /// An empty valueToRead names the default value. Returns null when the key or value is
+        /// absent or the read throws.
+        /// </summary>
+        public static Object read_registry_value(string registryPath, string valueToRead = "")
+        {
+            if (registry_value_exist(registryPath, valueToRead))
+            {
+                try
+                {
+                    RegistryKey myRegKey;
+                    myRegKey = Registry.LocalMachine.OpenSubKey(registryPath);
+                    object myObject = myRegKey.GetValue(valueToRead);
+                    return myObject;
+                }
+                catch
+                {
+                    return null;
+                }
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Returns an empty array, never null, when the key is missing or unreadable.
+        /// </summary>
+        public static string[] get_values(string registryPath)
+        {
+            string[] output = { };
+            if (registry_exist_check(registryPath))
+            {
+                try
+                {
+                    output = Registry.LocalMachine.OpenSubKey(registryPath).GetValueNames();
+                    return output;
+                }
+                catch
+                {
+                    return output;
+                }
+            }
+            else
+            {
+                return output;
+            }
+        }
+        /// <summary>
+        /// Unlike get_values, this returns null when the key is missing, so callers must check for
+        /// it.
+        /// </summary>
+        public static string[] get_subkeys(string registryPath)
+        {
+            if (registry_exist_check(registryPath))
+            {
+                string[] output = Registry.LocalMachine.OpenSubKey(registryPath).GetSubKeyNames();
+                return output;
+            }
+            else
+                return null;
+        }
+
+        /// <summary>
+        /// True only if the key can be opened for reading. An access failure on open propagates to
+        /// the caller.
+        /// </summary>
+        public static bool registry_exist_check(string registryPath)
+        {
+            RegistryKey myRegKey;
+            myRegKey = Registry.LocalMachine.OpenSubKey(registryPath);
+            if (myRegKey != null)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// Value names compare by exact, case-sensitive string equality here, though registry names
+        /// themselves are case-insensitive.
+        /// </summary>
+        public static bool registry_value_exist(string registryPath, string valueToCheck)
+        {
+            if (get_values(registryPath).Contains(valueToCheck))
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// Returns 0 both for a missing key and for a key that has no subkeys.
+        /// </summary>
+        public static int subkey_count(string registryPath)
+        {
+            int count = 0;
+            if (registry_exist_check(registryPath))
+            {
+                try
+                {
+                    count = Registry.LocalMachine.OpenSubKey(registryPath).SubKeyCount;
+                    return count;
+                }
+                catch
+                {
+                    return count;
+                }
+            }
+            else
+            {
+                return count;
+            }
+        }
+        /// <summary>
+        /// Removes the key and its whole subtree. Returns false without touching anything when the
+        /// key does not exist.
+        /// </summary>
+        public static bool registry_key_delete(string registryPath)
+        {
+            if (registry_exist_check(registryPath))
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(registryPath);
+                return true;
+            }
+            else
+                return false;
+        }
+    }
+}

@@ -1,0 +1,683 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+namespace CME_Part2
+{
+    class registryIO
+    {
+
+        /// <summary>
+        /// Returns null when the key cannot be created or opened for writing, including when access
+        /// is denied; callers that use the result directly will then throw.
+        /// </summary>
+        public static RegistryKey registry_key_writer(string registryPath)
+        {
+            
+            RegistryKey registryKey;
+            try
+            {
+                registryKey = Registry.ClassesRoot.CreateSubKey(registryPath);
+
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+
+                registryKey = null;
+            }
+            catch
+            {
+                registryKey = null;
+            }
+
+            return registryKey;
+
+        }
+
+        public static void registry_value_writer(string registryPath, string value, string valueToSet = null)
+        {
+
+            RegistryKey registryKey = registryIO.registry_key_writer(registryPath);
+
+            registryKey.SetValue(valueToSet, value);
+
+        }
+        /// <summary>
+        /// The value is read only when its name appears in the key's value names; "" reads the
+        /// default value, which is listed only when it has been set. A missing key or value gives
+        /// null.
+        /// </summary>
+        public static object read_registry_value(string registryPath, string valueToRead = "")
+        {
+
+
+            if (registryIO.registry_value_exist(registryPath, valueToRead))
+            {
+
+                try
+                {
+                    RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath);
+
+                    object value = registryKey.GetValue(valueToRead);
+
+                    return value;
+                }
+
+                catch
+                {
+                    return null;
+                }
+            }
+            
+            else
+            {
+                return null;
+            }
+
+            
+        }
+
+        /// <summary>
+        /// Returns an empty array, never null, when the key is missing or cannot be read.
+        /// </summary>
+        public static string[] get_values(string registryPath)
+        {
+
+            string[] values = new String[0];
+
+            if (registryIO.registry_exist_check(registryPath))
+            {
+
+                try
+                {
+                    values = Registry.ClassesRoot.OpenSubKey(registryPath).GetValueNames();
+
+                    return values;
+                }
+                catch
+                {
+                    return values;
+                }
+
+            }
+
+            else
+            {
+
+                return values;
+
+            }
+        }
+
+        /// <summary>
+        /// Returns null, not an empty array, when the key does not exist.
+        /// </summary>
+        public static string[] get_subkeys(string registryPath)
+        {
+
+
+
+            if (registryIO.registry_exist_check(registryPath))
+            {
+
+
+                string[] values = Registry.ClassesRoot.OpenSubKey(registryPath).GetSubKeyNames();
+
+                return values;
+            }
+
+
+
+
+            return null;
+
+        }
+        public static bool registry_exist_check(string registryPath)
+        {
+            RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath);
+
+            if (registryKey != null)
+            {
+                return true;
+            }
+
+
+            return false;
+        }
+
+        public static bool registry_value_exist(string registryPath, string valueToCheck)
+        {
+
+            string[] currentvalues = get_values(registryPath);
+
+            if (currentvalues.Contains(valueToCheck))
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+
+        public static int subkey_count(string registryPath)
+        {
+
+            int count = 0;
+
+
+            if (registryIO.registry_exist_check(registryPath))
+            {
+                try
+                {
+                    count = Registry.ClassesRoot.OpenSubKey(registryPath).SubKeyCount;
+
+                    return count;
+                }
+                catch
+                {
+                    return count;
+                }
+            }
+            else
+            {
+                return count;
+            }
+
+        }
+
+        public static bool registry_key_delete(string registryPath)
+        {
+
+            if (registryIO.registry_exist_check(registryPath))
+            {
+                Registry.ClassesRoot.DeleteSubKeyTree(registryPath);
+
+                return true;
+            }
+            
+            return false;
+
+        }
+
+
+    }
+
+
+    class helpermethods
+    {
+
+        /// <summary>
+        /// For folders the last part of the path split on directory and volume separators is
+        /// returned, so "C:\" yields "C".
+        /// </summary>
+        public static string name_extractor(string path, string type="folder")
+        {
+
+            if (type == "file")
+            {
+                return Path.GetFileNameWithoutExtension(path);
+            }
+
+
+            return path.Split(new Char[] { Path.DirectorySeparatorChar, Path.VolumeSeparatorChar }, StringSplitOptions.RemoveEmptyEntries).Last();
+        }
+
+        /// <summary>
+        /// Needs at least one selected item, since the first selection is read without checking.
+        /// Returns true only when an edit dialog closed with OK, after the list has been rebuilt.
+        /// </summary>
+        public static bool item_details(ListView listViewItems)
+        {
+            string itemName = listViewItems.SelectedItems[0].Text;
+
+
+
+            object value = registryIO.read_registry_value(@"Directory\Background\shell\" + itemName, "icon");
+
+            string iconValue = "";
+
+            if (value != null)
+            {
+
+                 iconValue = value.ToString();
+
+            }
+           
+
+
+
+            object commandValue = registryIO.read_registry_value(@"Directory\Background\shell\" + itemName + @"\command", "");
+
+
+            string command = "";
+
+
+
+            if (commandValue != null)
+            {
+
+                command = commandValue.ToString();
+
+
+                int LastIndex;
+
+                LastIndex = command.LastIndexOf("\"");
+
+                string arguments;
+
+                arguments = "";
+
+
+                // Arguments are taken to start two characters past the last quote, skipping the
+                // quote and the space that add_item writes after it; the +3 guard demands more
+                // than one character there, so a single-character argument is dropped.
+                if (LastIndex != -1 && LastIndex + 3 < command.Length)
+                {
+                    arguments = command.Substring(LastIndex + 2);
+                }
+
+
+                // Folder entries are stored as "explorer /root,<path>", so splitting on commas
+                // yields the folder as the second term; a folder path that itself contains a comma
+                // is cut short at that comma.
+                string[] terms = command.Split(new char[1] { ',' });
+
+
+                if (terms.Length > 1)
+                {
+                    command = terms[1];
+                }
+                else if (LastIndex > 0)
+                {
+
+                    // File entries are stored as "\"<path>\" <arguments>", so the text between the
+                    // first character and the last quote is the program path; this assumes the
+                    // command starts with a quote.
+                    command = command.Substring(1, LastIndex - 1);
+                }
+
+
+                // Any arguments, or a path that is an existing file, open the file dialog;
+                // otherwise an existing folder opens the folder dialog, and a target that no
+                // longer exists opens nothing and returns false.
+                if (arguments != "" || File.Exists(command))
+                {
+
+                    EditFileDialog newitem = new EditFileDialog(itemName, command , arguments , iconValue);
+                    DialogResult dr = newitem.ShowDialog();
+
+                    if (dr == DialogResult.OK)
+                    {
+                        listview_items_generator(listViewItems);
+                        return true;
+                    }
+
+
+                } else if (Directory.Exists(command))
+                {
+
+                    EditFolderDialog newitem = new EditFolderDialog(itemName, command, iconValue);
+                    DialogResult dr = newitem.ShowDialog();
+
+                    if (dr == DialogResult.OK)
+                    {
+                        listview_items_generator(listViewItems);
+                        return true;
+                    }
+
+
+                }
+
+
+
+            }
+
+
+            return false;
+
+        }
+
+
+        public static String generate_fileExtName(string fileExt)
+        {
+            string protogID = fileExt;
+            // Only names starting with a dot are treated as extensions. CreateSubKey creates the
+            // key under HKEY_CLASSES_ROOT if it is missing, and the extension is returned
+            // unchanged when the key has no default value.
+            if (fileExt.StartsWith("."))
+            {
+                RegistryKey testKey = Registry.ClassesRoot.CreateSubKey(fileExt);
+
+                if (testKey.GetValue(null) != null)
+                {
+                    protogID = testKey.GetValue(null).ToString();
+
+                }
+            }
+            else
+            {
+                protogID = fileExt;
+            }
+
+            return protogID;
+
+        }
+        public static void add_item(string name, string path,string icon ="",string arguments ="", string type = "folder", Boolean overwrite = false, string previousName = null)
+        {
+            // Trim is called before the null checks below, so a null argument throws here rather
+            // than showing the warning.
+            name = name.Trim();
+            arguments = arguments.Trim();
+            icon = icon.Trim();
+            path = path.Trim();
+
+            if (name != null && name != "" && path != null && path != "")
+            {
+
+                var os = Environment.OSVersion;
+
+
+                if (overwrite || !registryIO.registry_exist_check(@"Directory\Background\shell\" + name))
+                {
+                    // On an edit with a new name the old key is removed before the new one is
+                    // written, so the rename leaves no duplicate entry. The existence check above
+                    // is skipped when overwriting, so an edit can replace another entry that
+                    // already has the new name.
+                    if (overwrite && previousName != name)
+                    {
+                        registryIO.registry_key_delete(@"Directory\Background\shell\" + previousName);
+                    }
+
+                    // Icon values are written only when the OS version is 6.1; on 6.0 only the key
+                    // is created, and on any other version no icon is set before the command is
+                    // written.
+                    switch (os.Version.Major)
+                    {
+                        case 6:
+
+                            // Windows Vista
+
+                            switch (os.Version.Minor)
+                            {
+
+
+                                case 0:
+                                    registryIO.registry_key_writer(@"Directory\Background\shell\" + name);
+                                    break;
+
+                                case 1:
+
+                                    // Windows 7
+
+                                    
+                                    if(icon == "")
+                                    {
+
+
+                                        if (type == "folder")
+                                        {
+
+                                            // This exact string marks the default folder icon;
+                                            // listview_items_generator compares against it to show
+                                            // the built-in folder image.
+                                            registryIO.registry_value_writer(@"Directory\Background\shell\" + name, @"%SystemRoot%\System32\shell32.dll,4", "icon");
+                                        }
+                                        else
+                                        {
+
+                                            string ext = System.IO.Path.GetExtension(path);
+
+                                            string pathIcon = "";
+
+                                            if (ext == ".exe")
+                                            {
+
+                                                // For an .exe the extension is mapped to its ProgID
+                                                // and that ProgID's DefaultIcon value is used; if
+                                                // none is found the program path itself serves as
+                                                // the icon.
+                                                pathIcon = helpermethods.generate_fileExtName(ext);
+
+                                                RegistryKey aModuleName = Registry.ClassesRoot.OpenSubKey(pathIcon+ @"\DefaultIcon");
+                                                if (aModuleName != null)
+                                                {
+
+                                                    pathIcon = aModuleName.GetValue(null).ToString();
+
+
+                                                }
+                                            }
+                                            else
+                                            {
+                                                pathIcon = "";
+
+                                            }
+
+                                            if (pathIcon != "")
+                                            {
+                                                registryIO.registry_value_writer(@"Directory\Background\shell\" + name, pathIcon, "icon");
+                                            }
+                                            else
+                                            {
+                                                registryIO.registry_value_writer(@"Directory\Background\shell\" + name, path, "icon");
+                                            }
+
+                                        }
+
+                                    }
+                                    else
+                                    {
+
+                                        registryIO.registry_value_writer(@"Directory\Background\shell\" + name, icon, "icon");
+
+                                    }
+                                    
+
+                                    break;
+
+
+                            }
+                            break;
+
+                    }
+
+
+
+
+
+                    // With no arguments the target is written as a folder opened through explorer;
+                    // with arguments it is written as a quoted program followed by its arguments.
+                    // item_details and listview_items_generator parse exactly these two forms.
+                    if (arguments == "")
+                    {
+                        path = @"explorer /root,"+path;
+                    }
+                    else
+                    {
+                        path = "\"" + path + "\" " + arguments;
+                    }
+
+                    registryIO.registry_value_writer(@"Directory\Background\shell\" + name + @"\command", path);
+
+
+
+
+
+
+                }
+                else
+                {
+                    MessageBox.Show("Item shortcut or cascading menu with same name already exist. Try different name.", "Item with this name exist",MessageBoxButtons.OK,MessageBoxIcon.Warning);
+                }
+
+
+
+            }
+            else
+            {
+                MessageBox.Show("You must browse for "+type+" you want to add and it is required to give a name to it.", "name or "+type+" location missing", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+
+            }
+        }
+
+
+        public static void listview_items_generator(ListView listview_items)
+        {
+            listview_items.Items.Clear();
+
+            ImageList imageList1 = new ImageList();
+
+
+            string[] values = registryIO.get_subkeys(@"Directory\Background\shell");
+
+            if (values != null)
+            {
+                foreach (var item in values)
+                {
+
+
+
+
+                    // These subkey names are left out of the list and so cannot be edited or
+                    // deleted here.
+                    if (item != "cmd" && item != "System Configuration Utility" && item != "ControlPanel" && item != "God Mode" && item != "Problem Steps Recorder")
+                    {
+
+
+                        string[] items = registryIO.get_subkeys(@"Directory\Background\shell\" + item);
+
+
+                        if (items != null)
+                        {
+
+
+
+                            if (items.Contains("command"))
+                            {
+
+
+                                object commandValue = registryIO.read_registry_value(@"Directory\Background\shell\" + item + @"\command", "");
+
+                                object value = registryIO.read_registry_value(@"Directory\Background\shell\" + item, "icon");
+
+                                if (commandValue != null)
+                                {
+
+                                    string command = "";
+
+                                    string iconValue = "";
+
+
+                                    command = commandValue.ToString();
+
+
+
+                                    if (value != null)
+                                    {
+
+                                        iconValue = value.ToString();
+
+                                    }
+
+
+                                    var appIcon = null as System.Drawing.Icon;
+
+
+                                    if (iconValue != @"%SystemRoot%\System32\shell32.dll,4")
+                                    {
+
+
+
+
+                                        // An icon value that names an existing file gives that
+                                        // file's associated icon; an "icon,index" value is not a
+                                        // file path and falls through to the command checks.
+                                        if (File.Exists(iconValue))
+                                        {
+                                            appIcon = System.Drawing.Icon.ExtractAssociatedIcon(iconValue);
+                                            imageList1.Images.Add(item, appIcon);
+
+                                        }
+                                        else
+                                        {
+                                            // For a folder entry whose target is not an existing
+                                            // file, no image is added, so the item's ImageKey
+                                            // matches nothing in the list.
+                                            if (command.Contains("explorer /root,"))
+                                            {
+                                                string[] terms = command.Split(new char[1] { ',' });
+
+                                                command = terms[1];
+
+                                                if (File.Exists(command))
+                                                {
+
+                                                    appIcon = System.Drawing.Icon.ExtractAssociatedIcon(command);
+                                                    imageList1.Images.Add(item, appIcon);
+
+                                                }
+                                            }
+                                            else
+                                            {
+                                                imageList1.Images.Add(item, Properties.Resources.warning_16);
+
+                                            }
+
+                                        }
+
+
+
+                                    }
+                                    else
+                                    {
+
+                                        Image img = Properties.Resources.folder;
+
+                                        imageList1.Images.Add(item, img);
+                                    }
+
+
+
+
+                                    // A new ImageList is built on every refresh and reassigned for
+                                    // each item; each image is keyed by the subkey name so
+                                    // ImageKey can find it.
+                                    imageList1.ColorDepth = ColorDepth.Depth32Bit;
+                                    listview_items.LargeImageList = imageList1;
+                                    listview_items.SmallImageList = imageList1;
+
+
+
+                                    ListViewItem newItem = new ListViewItem(item);
+                                    newItem.ImageKey = item;
+
+                                    listview_items.Items.Add(newItem);
+
+
+                                }
+
+
+                            }
+                        }
+
+
+
+
+
+                    }
+                }
+            }
+
+
+        }
+
+        public static void delete_item(String name)
+        {
+            registryIO.registry_key_delete(@"Directory\Background\shell\" + name);
+        }
+    }
+
+}
