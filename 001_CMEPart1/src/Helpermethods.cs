@@ -179,6 +179,7 @@ namespace CME_Part1
                         var editFileDialog = new EditFileDialog(listViewMenus.SelectedItems[0].Index, s, item.Location,
                             item.Arguments, item.Icon);
                         var dlg = editFileDialog.ShowDialog();
+                        editFileDialog.Dispose();
                         if (dlg == DialogResult.OK)
                         {
                             // The item list is rebuilt only after OK, so a rename or icon change
@@ -192,6 +193,7 @@ namespace CME_Part1
                         var editFolderDialog = new EditFolderDialog(listViewMenus.SelectedItems[0].Index, s,
                             item.Location, item.Icon);
                         var dlg = editFolderDialog.ShowDialog();
+                        editFolderDialog.Dispose();
                         if (dlg == DialogResult.OK)
                         {
                             ListviewItemsGenerator(listViewMenus, listViewItems);
@@ -219,6 +221,7 @@ namespace CME_Part1
             var previousIcon = CascadingMenu.CascadingMenus[index].Icon;
             var editMenusDialog = new EditMenusDialog(index, previousName, previousIcon);
             var dlg = editMenusDialog.ShowDialog();
+            editMenusDialog.Dispose();
             if (dlg == DialogResult.OK)
             {
                 ListviewMenusGenerator(listViewMenus, listViewItems);

@@ -7,7 +7,7 @@ namespace CME_Part1
     /// Details of one Explorer context-menu entry, kept for display and editing. The static create
     /// writes from its arguments alone, never from these fields.
     /// </summary>
-    class items
+    class Items
     {
         private string keyName;
         private string name;
@@ -89,22 +89,22 @@ namespace CME_Part1
         /// Writes under CommandStore\shell\itemName: Icon and MUIVerb (the label) on the key
         /// itself. Always returns true.
         /// </summary>
-        public static bool create(string name, string itemName, string itemPath, string iconPath)
+        public static bool Create(string name, string itemName, string itemPath, string iconPath)
         {
             //create key for item
-            registryIOLM.registry_value_writer("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\" + itemName, iconPath, "Icon");
-            registryIOLM.registry_value_writer("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\" + itemName, name, "MUIVerb");
+            RegistryIOLM.RegistryValueWriter("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\" + itemName, iconPath, "Icon");
+            RegistryIOLM.RegistryValueWriter("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\" + itemName, name, "MUIVerb");
             // The command subkey holds the path to run, with its value name passed as null.
-            registryIOLM.registry_value_writer("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\" + itemName + "\\command", itemPath, null);
+            RegistryIOLM.RegistryValueWriter("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\" + itemName + "\\command", itemPath, null);
 
             return true;
         }
         
-        public bool delete()
+        public bool Delete()
         {
-            // KeyName must match the itemName used in create. If KeyName is null or empty, the
+            // KeyName must match the itemName used in Create. If KeyName is null or empty, the
             // path ends at shell\ itself.
-            registryIOLM.registry_key_delete("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\" + keyName);
+            RegistryIOLM.RegistryKeyDelete("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\" + keyName);
             return true;
         }
     }

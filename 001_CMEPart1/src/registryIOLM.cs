@@ -11,13 +11,13 @@ namespace CME_Part1
     /// Helpers for keys under HKEY_LOCAL_MACHINE. Paths are relative to that hive, and most
     /// failures come back as null, an empty array or zero instead of an exception.
     /// </summary>
-    class registryIOLM
+    class RegistryIOLM
     {
         /// <summary>
         /// Opens the key for writing and creates it and any missing parents. Returns null when
         /// creation throws, so callers get null rather than an exception.
         /// </summary>
-        public static RegistryKey registry_key_writer(string registryPath)
+        public static RegistryKey RegistryKeyWriter(string registryPath)
         {
             RegistryKey myregkey = null;
             try
@@ -38,9 +38,9 @@ namespace CME_Part1
         /// A null valueToSet writes the key's default value. If the key could not be opened, this
         /// throws a NullReferenceException.
         /// </summary>
-        public static void registry_value_writer(string registryPath, string value, string valueToSet = null)
+        public static void RegistryValueWriter(string registryPath, string value, string valueToSet = null)
         {
-            RegistryKey myregkey1 = registry_key_writer(registryPath);
+            RegistryKey myregkey1 = RegistryKeyWriter(registryPath);
             myregkey1.SetValue(valueToSet, value);
         }
 
@@ -48,9 +48,9 @@ namespace CME_Part1
         /// An empty valueToRead names the default value. Returns null when the key or value is
         /// absent or the read throws.
         /// </summary>
-        public static Object read_registry_value(string registryPath, string valueToRead = "")
+        public static Object ReadRegistryValue(string registryPath, string valueToRead = "")
         {
-            if (registry_value_exist(registryPath, valueToRead))
+            if (RegistryValueExist(registryPath, valueToRead))
             {
                 try
                 {
@@ -73,10 +73,10 @@ namespace CME_Part1
         /// <summary>
         /// Returns an empty array, never null, when the key is missing or unreadable.
         /// </summary>
-        public static string[] get_values(string registryPath)
+        public static string[] GetValues(string registryPath)
         {
             string[] output = { };
-            if (registry_exist_check(registryPath))
+            if (RegistryExistCheck(registryPath))
             {
                 try
                 {
@@ -94,12 +94,12 @@ namespace CME_Part1
             }
         }
         /// <summary>
-        /// Unlike get_values, this returns null when the key is missing, so callers must check for
+        /// Unlike GetValues, this returns null when the key is missing, so callers must check for
         /// it.
         /// </summary>
-        public static string[] get_subkeys(string registryPath)
+        public static string[] GetSubkeys(string registryPath)
         {
-            if (registry_exist_check(registryPath))
+            if (RegistryExistCheck(registryPath))
             {
                 string[] output = Registry.LocalMachine.OpenSubKey(registryPath).GetSubKeyNames();
                 return output;
@@ -112,7 +112,7 @@ namespace CME_Part1
         /// True only if the key can be opened for reading. An access failure on open propagates to
         /// the caller.
         /// </summary>
-        public static bool registry_exist_check(string registryPath)
+        public static bool RegistryExistCheck(string registryPath)
         {
             RegistryKey myRegKey;
             myRegKey = Registry.LocalMachine.OpenSubKey(registryPath);
@@ -129,9 +129,9 @@ namespace CME_Part1
         /// Value names compare by exact, case-sensitive string equality here, though registry names
         /// themselves are case-insensitive.
         /// </summary>
-        public static bool registry_value_exist(string registryPath, string valueToCheck)
+        public static bool RegistryValueExist(string registryPath, string valueToCheck)
         {
-            if (get_values(registryPath).Contains(valueToCheck))
+            if (GetValues(registryPath).Contains(valueToCheck))
             {
                 return true;
             }
@@ -143,10 +143,10 @@ namespace CME_Part1
         /// <summary>
         /// Returns 0 both for a missing key and for a key that has no subkeys.
         /// </summary>
-        public static int subkey_count(string registryPath)
+        public static int SubkeyCount(string registryPath)
         {
             int count = 0;
-            if (registry_exist_check(registryPath))
+            if (RegistryExistCheck(registryPath))
             {
                 try
                 {
@@ -167,9 +167,9 @@ namespace CME_Part1
         /// Removes the key and its whole subtree. Returns false without touching anything when the
         /// key does not exist.
         /// </summary>
-        public static bool registry_key_delete(string registryPath)
+        public static bool RegistryKeyDelete(string registryPath)
         {
-            if (registry_exist_check(registryPath))
+            if (RegistryExistCheck(registryPath))
             {
                 Registry.LocalMachine.DeleteSubKeyTree(registryPath);
                 return true;
