@@ -65,6 +65,7 @@ namespace CME_Part2
                 {
                     EditFileDialog edit_file_dialog = new EditFileDialog(name, path, arguments, icon_path);
                     var result = edit_file_dialog.ShowDialog();
+                    edit_file_dialog.Dispose();
                     if (result == DialogResult.OK)
                     {
                         listview_items_generator(listViewItems);
@@ -75,6 +76,7 @@ namespace CME_Part2
                 {
                     EditFolderDialog edit_folder_dialog = new EditFolderDialog(name, path, icon_path);
                     var result = edit_folder_dialog.ShowDialog();
+                    edit_folder_dialog.Dispose();
                     if (result == DialogResult.OK)
                     {
                         listview_items_generator(listViewItems);
