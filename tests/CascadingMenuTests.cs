@@ -118,6 +118,8 @@ namespace Tests
                 MessageBoxes.Close(() => CascadingMenu.CreateMenu("   ")));
             Assert.Equal(new[] { CME_Part1.Properties.Resources.CascadingMenu_CreateMenu_same_name_exist },
                 MessageBoxes.Close(() => CascadingMenu.CreateMenu("tools")));
+            Assert.Equal(new[] { CME_Part1.Properties.Resources.CascadingMenu_CreateMenu_same_name_exist },
+                MessageBoxes.Close(() => CascadingMenu.CreateMenu(" tools ")));
             Helpermethods.ListviewMenusGenerator(listViewMenus, listViewItems);
             Assert.Equal(new[] { "tools" }, Rows(listViewMenus));
         }
@@ -139,6 +141,18 @@ namespace Tests
             Assert.Equal(FolderIcon, items[1].Icon);
             Assert.Equal("explorer /root," + folder,
                 Registry.LocalMachine.OpenSubKey(CommandStore + @"\cme1-tests.tools\command").GetValue(""));
+            // Looking up the file's class for its icon writes nothing.
+            Assert.Null(Registry.ClassesRoot.OpenSubKey(".txt"));
+
+            // A comma in the path or the arguments stays where it is.
+            var commas = Directory.CreateDirectory(Path.Combine(folder, "a,b")).FullName;
+            menu.AddItem("commas", commas);
+            menu.AddItem("arguments", file, "", "-x,y", "file");
+            items = menu.GetItemsOfMenu();
+            Assert.Equal(commas, items[2].Location);
+            Assert.Equal("Folder", items[2].Type);
+            Assert.Equal(file, items[3].Location);
+            Assert.Equal("-x,y", items[3].Arguments);
         }
 
         [Fact]
@@ -149,6 +163,8 @@ namespace Tests
             Assert.Single(MessageBoxes.Close(() => menu.AddItem("", folder)));
             Assert.Equal(new[] { CME_Part1.Properties.Resources.CascadingMenu_CreateMenu_same_name_exist },
                 MessageBoxes.Close(() => menu.AddItem("notes", folder)));
+            Assert.Equal(new[] { CME_Part1.Properties.Resources.CascadingMenu_CreateMenu_same_name_exist },
+                MessageBoxes.Close(() => menu.AddItem("Notes", folder)));
             for (var i = 3; i <= 16; i++)
                 menu.AddItem("item" + i, folder);
             Assert.Equal(new[] { CME_Part1.Properties.Resources.CascadingMenu_AddItem_Items_count_exceeds },
@@ -169,6 +185,12 @@ namespace Tests
             Assert.Equal(new[] { "notes", "docs" }, Rows(listViewItems));
             Assert.Equal(folder, menu.Menuitems[1].Location);
             Assert.Null(Registry.LocalMachine.OpenSubKey(CommandStore + @"\cme1-tests.tools"));
+
+            // A new name that another item has is refused, and that item keeps its target.
+            Assert.Equal(new[] { CME_Part1.Properties.Resources.CascadingMenu_CreateMenu_same_name_exist },
+                MessageBoxes.Close(() => menu.AddItem("notes", folder, FolderIcon, "", "folder", true, "docs")));
+            Assert.Equal(new[] { "notes", "docs" }, Rows(listViewItems));
+            Assert.Equal(file, Select("tools").Menuitems[0].Location);
         }
 
         [Fact]
@@ -201,6 +223,18 @@ namespace Tests
             kit.EditMenu("kit", file);
             Assert.Equal(file, Select("kit").Icon);
             Assert.Equal(2, Rows(listViewItems).Length);
+
+            // A name that differs only in case or outer spaces names the same key: only the icon changes.
+            Select("kit").EditMenu(" Kit ", FolderIcon);
+            Assert.Equal(FolderIcon, Select("kit").Icon);
+            Assert.Equal(2, Rows(listViewItems).Length);
+
+            // A taken name is refused: both menus keep their items.
+            CascadingMenu.CreateMenu("other");
+            Assert.Equal(new[] { CME_Part1.Properties.Resources.CascadingMenu_CreateMenu_same_name_exist },
+                MessageBoxes.Close(() => Select("kit").EditMenu("other")));
+            Assert.Equal(2, Select("kit").Menuitems.Length);
+            Assert.Equal("", Registry.ClassesRoot.OpenSubKey(Shell + @"\other").GetValue("SubCommands"));
         }
 
         [Fact]

@@ -138,12 +138,13 @@ namespace CME_Part1
 
                     //Extract Icon if Any
                     string tempString = command;
-                    // The explorer form is split at its comma, so `explorer /root,C:\Docs` gives
-                    // Location "C:\Docs". These parsers and the two formats built in AddItem have
-                    // to change together.
-                    string[] argument = tempString.Split(',');
+                    // The explorer form is split at its first comma, so `explorer /root,C:\Docs` gives
+                    // Location "C:\Docs" and a comma in the path stays in it. The quoted form is
+                    // never split. These parsers and the two formats built in AddItem have to change
+                    // together.
+                    string[] argument = tempString.Split(new[] {','}, 2);
 
-                    if (argument.Length > 1)
+                    if (argument.Length > 1 && !command.StartsWith("\""))
                     {
                         items.Location = argument[1];
                     }
@@ -218,7 +219,9 @@ namespace CME_Part1
         /// </summary>
         public static CascadingMenu[] CreateMenu(string name = "", string icon = @"%SystemRoot%\System32\shell32.dll,46")
         {
-            if (!RegistryIO.RegistryExistCheck(@"Directory\Background\shell\" + name))
+            // The key is looked up under the trimmed name that it is created with. A blank name
+            // would name the parent key itself, so it goes on to the empty name message.
+            if (name.Trim() == "" || !RegistryIO.RegistryExistCheck(@"Directory\Background\shell\" + name.Trim()))
             {
                 name = name.Trim();
                 if (name != "")
@@ -298,19 +301,21 @@ namespace CME_Part1
                         VBSFileCreated.WriteLine("WScript.Quit(1)");
                         VBSFileCreated.WriteLine("End If");
                         VBSFileCreated.WriteLine("NewCommand = Trim(NewCommand)");
+                        // The key carries "." and the menu name, as AddItem's keys do, so that items
+                        // of the same name in two menus keep apart in the machine-wide CommandStore.
+                        VBSFileCreated.WriteLine("KeyName = NewCommand & \".\" & CommandLine(2)");
                         VBSFileCreated.WriteLine("SubCommands = RegistryRead(\"HKEY_CLASSES_ROOT\\Directory\\Background\\shell\\\" + CommandLine(2), \"SubCommands\")");
                         VBSFileCreated.WriteLine("Commands = Split(SubCommands, \";\", -1, 1)");
                         VBSFileCreated.WriteLine("For Each Command in Commands");
-                        // Entries are compared exactly as stored in SubCommands. Entries from
-                        // AddItem carry a "." plus menu name suffix, while this script stores the
-                        // bare name.
-                        VBSFileCreated.WriteLine("If Command = NewCommand Then");
+                        // Entries are compared exactly as stored in SubCommands, with the "." plus
+                        // menu name suffix that both AddItem and this script give them.
+                        VBSFileCreated.WriteLine("If Command = KeyName Then");
                         VBSFileCreated.WriteLine("Call MsgBox (\"Cascading menu item with same name already exist\", 0, \"File Already Exist\")");
                         VBSFileCreated.WriteLine("WScript.Quit(1)");
                         VBSFileCreated.WriteLine("End If");
                         VBSFileCreated.WriteLine("Next");
                         VBSFileCreated.WriteLine("Set FSO = CreateObject(\"Scripting.FileSystemObject\")");
-                        VBSFileCreated.WriteLine("SubCommands = SubCommands & NewCommand & \";\"");
+                        VBSFileCreated.WriteLine("SubCommands = SubCommands & KeyName & \";\"");
                         VBSFileCreated.WriteLine("Call RegistryWrite(\"HKEY_CLASSES_ROOT\\Directory\\Background\\shell\\\"  + CommandLine(2), \"SubCommands\", SubCommands)");
                         VBSFileCreated.WriteLine("If CommandLine(3) = \"Folder\" Then");
                         VBSFileCreated.WriteLine("Icon = \"%SystemRoot%\\System32\\shell32.dll,4\"");
@@ -331,9 +336,9 @@ namespace CME_Part1
                         VBSFileCreated.WriteLine("End If");
                         VBSFileCreated.WriteLine("End If");
                         VBSFileCreated.WriteLine("Path = \"explorer /root,\" & CommandLine(1)");
-                        VBSFileCreated.WriteLine("Call RegistryWrite(\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\\" & NewCommand, \"Icon\", Icon)");
-                        VBSFileCreated.WriteLine("Call RegistryWrite(\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\\" & NewCommand, \"MUIVerb\", NewCommand)");
-                        VBSFileCreated.WriteLine("Call RegistryWrite(\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\\" & NewCommand & \"\\command\", \"\", Path)");
+                        VBSFileCreated.WriteLine("Call RegistryWrite(\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\\" & KeyName, \"Icon\", Icon)");
+                        VBSFileCreated.WriteLine("Call RegistryWrite(\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\\" & KeyName, \"MUIVerb\", NewCommand)");
+                        VBSFileCreated.WriteLine("Call RegistryWrite(\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\\" & KeyName & \"\\command\", \"\", Path)");
                         VBSFileCreated.Write("End If");
 
                         VBSFileCreated.Close();
@@ -481,8 +486,8 @@ namespace CME_Part1
                 if (!overwrite)
                 {
                     // The name is checked against every CommandStore key on the machine, not only
-                    // this menu's items.
-                    if (keyValues.Contains(itemName))
+                    // this menu's items, ignoring case as key names do.
+                    if (keyValues.Contains(itemName, StringComparer.OrdinalIgnoreCase))
                     {
                         MessageBox.Show(@"This " + type + @" name is already used for other file or folder in cascading menu. Name it differently.", CME_Part1.Properties.Resources.CascadingMenu_CreateMenu_same_name_exist, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return GetItemsOfMenu();
@@ -512,6 +517,16 @@ namespace CME_Part1
                     //Update Old Subcommand Registry By Removing Previous Item
                     if (tempItemName != previousName)
                     {
+                        // A new name that another item's key already has is refused, as for a new
+                        // item, rather than written over that item. A change of case or outer
+                        // spaces only keeps the item's own key.
+                        if (!string.Equals(tempItemName.Trim(), previousName.Trim(), StringComparison.OrdinalIgnoreCase) &&
+                            keyValues.Contains(itemName, StringComparer.OrdinalIgnoreCase))
+                        {
+                            MessageBox.Show(@"This " + type + @" name is already used for other file or folder in cascading menu. Name it differently.", CME_Part1.Properties.Resources.CascadingMenu_CreateMenu_same_name_exist, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            return GetItemsOfMenu();
+                        }
+
                         // Only a renamed item needs its old entry removed. With the same name
                         // SubCommands is left alone and Items.Create writes over the same key.
                         // DeleteItem replaces Menuitems, but this loop keeps iterating the array
@@ -565,9 +580,9 @@ namespace CME_Part1
             string itemlist = "";
             foreach (Items menuitem1 in Menuitems)
             {
-                // Items are matched by display name, so every item sharing that name is dropped
-                // from SubCommands.
-                if (menuitem.Name != menuitem1.Name)
+                // Items are matched by key name, so only this item is dropped from SubCommands, even
+                // where another item shows the same name.
+                if (menuitem.KeyName != menuitem1.KeyName)
                 {
                     itemlist += menuitem1.KeyName + ";";
                 }
@@ -587,13 +602,22 @@ namespace CME_Part1
         /// <param name="icon"> Icon Of New Menu </param>
         public void EditMenu(string name, string icon = @"%SystemRoot%\System32\shell32.dll,46")
         {
-            if (name != Name)
+            // Key names ignore case and the name is trimmed, so a name that differs only in case or
+            // outer spaces names this same key and is no rename.
+            if (!string.Equals(name.Trim(), Name, StringComparison.OrdinalIgnoreCase))
             {
                 // The new menu's items were never read, so _canAdd is set here by hand, or its
                 // first AddItem would be refused. Each AddItem then reloads the items and resets
                 // the flag.
                 CascadingMenu newmenu = new CascadingMenu(name, icon) {_canAdd = true};
+                // CreateMenu refuses a taken or empty name. Then nothing is copied into that key
+                // and this menu is kept.
+                bool refused = newmenu.Name == "" || RegistryIO.RegistryExistCheck(newmenu.CascadingMenuPath);
                 CreateMenu(name, icon);
+                if (refused)
+                {
+                    return;
+                }
 
                 if (Menuitems != null)
                 {
@@ -613,7 +637,8 @@ namespace CME_Part1
             }
             else
             {
-                // With an unchanged name, only the icon is rewritten.
+                // With an unchanged name, or one that differs only in case or outer spaces, only the
+                // icon is rewritten.
                 RegistryIO.RegistryValueWriter(@"Directory\Background\shell\" + Name, icon, "Icon");
             }
         }

@@ -43,12 +43,15 @@ namespace CME_Part1
             // Only a name starting with a dot is looked up. Anything else comes back unchanged.
             if (fileExt.StartsWith("."))
             {
-                var key = Registry.ClassesRoot.CreateSubKey(fileExt);
-                // The key's default value replaces the extension when present. Otherwise the
-                // extension itself is returned.
-                if (key != null && key.GetValue(null) != null)
+                // Opened read-only, so the lookup writes nothing and needs no write rights.
+                using (var key = Registry.ClassesRoot.OpenSubKey(fileExt))
                 {
-                    resultName = key.GetValue(null).ToString();
+                    // The key's default value replaces the extension when present. Otherwise the
+                    // extension itself is returned.
+                    if (key != null && key.GetValue(null) != null)
+                    {
+                        resultName = key.GetValue(null).ToString();
+                    }
                 }
 
                 return resultName;
@@ -82,13 +85,13 @@ namespace CME_Part1
                         {
                             if (File.Exists(item.Icon))
                             {
-                                var icon = Icon.ExtractAssociatedIcon(item.Icon);
-                                images.Images.Add(item.Name, icon);
+                                using (var icon = Icon.ExtractAssociatedIcon(item.Icon))
+                                    images.Images.Add(item.Name, icon);
                             }
                             else if (File.Exists(item.Location))
                             {
-                                var icon = Icon.ExtractAssociatedIcon(item.Location);
-                                images.Images.Add(item.Name, icon);
+                                using (var icon = Icon.ExtractAssociatedIcon(item.Location))
+                                    images.Images.Add(item.Name, icon);
                             }
                             else
                             {
@@ -132,8 +135,8 @@ namespace CME_Part1
                     {
                         if (File.Exists(menu.Icon))
                         {
-                            var icon = Icon.ExtractAssociatedIcon(menu.Icon);
-                            images.Images.Add(menu.Name, icon);
+                            using (var icon = Icon.ExtractAssociatedIcon(menu.Icon))
+                                images.Images.Add(menu.Name, icon);
                         }
                         else
                         {

@@ -31,9 +31,13 @@ namespace CME_Part1
 
         public static void RegistryValueWriter(string registryPath, string value, string valueToSet = null)
         {
-            var regKey = RegistryKeyWriter(registryPath);
-            // A null valueToSet writes the key's default, unnamed value.
-            regKey.SetValue(valueToSet, value);
+            // The key is created here, not through RegistryKeyWriter, so that a failure (no rights to
+            // write under HKEY_CLASSES_ROOT, for example) throws its own exception.
+            using (var regKey = Registry.ClassesRoot.CreateSubKey(registryPath))
+            {
+                // A null valueToSet writes the key's default, unnamed value.
+                regKey.SetValue(valueToSet, value);
+            }
         }
 
         /// <summary>
@@ -46,9 +50,11 @@ namespace CME_Part1
             {
                 try
                 {
-                    var regKey = Registry.ClassesRoot.OpenSubKey(registryPath);
-                    var valueSared = regKey.GetValue(valueToRead);
-                    return valueSared;
+                    using (var regKey = Registry.ClassesRoot.OpenSubKey(registryPath))
+                    {
+                        var valueSared = regKey.GetValue(valueToRead);
+                        return valueSared;
+                    }
                 }
                 catch
                 {
@@ -67,9 +73,11 @@ namespace CME_Part1
             {
                 try
                 {
-                    var regKey = Registry.ClassesRoot.OpenSubKey(registryPath);
-                    valueNames = regKey.GetValueNames();
-                    return valueNames;
+                    using (var regKey = Registry.ClassesRoot.OpenSubKey(registryPath))
+                    {
+                        valueNames = regKey.GetValueNames();
+                        return valueNames;
+                    }
                 }
                 catch
                 {
@@ -84,9 +92,11 @@ namespace CME_Part1
         {
             if (RegistryExistCheck(registryPath))
             {
-                var regKey = Registry.ClassesRoot.OpenSubKey(registryPath);
-                var subkeyNames = regKey.GetSubKeyNames();
-                return subkeyNames;
+                using (var regKey = Registry.ClassesRoot.OpenSubKey(registryPath))
+                {
+                    var subkeyNames = regKey.GetSubKeyNames();
+                    return subkeyNames;
+                }
             }
 
             // Unlike GetValues, a missing key gives null here, not an empty array.
@@ -95,8 +105,10 @@ namespace CME_Part1
 
         public static bool RegistryExistCheck(string registryPath)
         {
-            var regKey = Registry.ClassesRoot.OpenSubKey(registryPath);
-            return regKey != null;
+            using (var regKey = Registry.ClassesRoot.OpenSubKey(registryPath))
+            {
+                return regKey != null;
+            }
         }
 
         public static bool RegistryValueExist(string registryPath, string valueToCheck)
@@ -113,9 +125,11 @@ namespace CME_Part1
             {
                 try
                 {
-                    var regKey = Registry.ClassesRoot.OpenSubKey(registryPath);
-                    count = regKey.SubKeyCount;
-                    return count;
+                    using (var regKey = Registry.ClassesRoot.OpenSubKey(registryPath))
+                    {
+                        count = regKey.SubKeyCount;
+                        return count;
+                    }
                 }
                 catch
                 {

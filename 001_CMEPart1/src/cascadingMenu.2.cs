@@ -88,19 +88,18 @@ namespace CME_Part1
                 {
                     menupathString = ItemmenuPath.ToString();
                     // For "C:\a.exe" -x the last quote is at 9, so the arguments are
-                    // Substring(11), giving -x. A line that ends in a quote plus one character is
-                    // treated as having no arguments.
+                    // Substring(11), giving -x.
                     int cutLocation = menupathString.LastIndexOf("\"");
                     menuitem.Arguments = "";
-                    if (cutLocation != -1 && menupathString.Length != cutLocation + 3)
+                    if (cutLocation != -1 && menupathString.Length >= cutLocation + 2)
                     {
                         menuitem.Arguments = menupathString.Substring(cutLocation+2);
                     }
                     char[] seperator1 = { ',' };
-                    // An explorer /root,<path> command splits at the comma. A path that itself
-                    // contains a comma would be cut short here.
-                    string[] locSeperated = menupathString.Split(seperator1);
-                    if (locSeperated.Length>1)
+                    // An explorer /root,<path> command splits at its first comma, so a comma in
+                    // the path stays in it. A quoted command is never split.
+                    string[] locSeperated = menupathString.Split(seperator1, 2);
+                    if (locSeperated.Length>1 && !menupathString.StartsWith("\""))
                     {
                         menuitem.Location = locSeperated[1];
                     }
@@ -168,12 +167,12 @@ namespace CME_Part1
             return cascadingMenus;
         }
         /// <summary>
-        /// The existence check runs on the name before it is trimmed, so " X" passes the check even
-        /// if "X" already exists. Returns the refreshed menu list whatever happens.
+        /// The existence check runs on the trimmed name that the key is created with. A blank name
+        /// goes on to the empty name message. Returns the refreshed menu list whatever happens.
         /// </summary>
         public static cascadingMenu[] create_menu(string Name = "", string Icon = @"%SystemRoot%\System32\shell32.dll,46")
         {
-            if (!(registryIO.registry_exist_check(@"Directory\Background\shell\" + Name)))
+            if (Name.Trim() == "" || !(registryIO.registry_exist_check(@"Directory\Background\shell\" + Name.Trim())))
             {
                 Name = Name.Trim();
                 if (Name != "")
@@ -245,18 +244,21 @@ namespace CME_Part1
                         AddToCascadingMenuWriter.WriteLine("WScript.Quit(1)");
                         AddToCascadingMenuWriter.WriteLine("End If");
                         AddToCascadingMenuWriter.WriteLine("NewCommand = Trim(NewCommand)");
+                        // The key carries "." and the menu name, as add_item's keys do, so that
+                        // items of the same name in two menus keep apart in the CommandStore.
+                        AddToCascadingMenuWriter.WriteLine("KeyName = NewCommand & \".\" & CommandLine(2)");
                         AddToCascadingMenuWriter.WriteLine("SubCommands = RegistryRead(\"HKEY_CLASSES_ROOT\\Directory\\Background\\shell\\\" + CommandLine(2), \"SubCommands\")");
                         AddToCascadingMenuWriter.WriteLine("Commands = Split(SubCommands, \";\", -1, 1)");
                         AddToCascadingMenuWriter.WriteLine("For Each Command in Commands");
-                        AddToCascadingMenuWriter.WriteLine("If Command = NewCommand Then");
+                        AddToCascadingMenuWriter.WriteLine("If Command = KeyName Then");
                         AddToCascadingMenuWriter.WriteLine("Call MsgBox (\"Cascading menu item with same name already exist\", 0, \"File Already Exist\")");
                         AddToCascadingMenuWriter.WriteLine("WScript.Quit(1)");
                         AddToCascadingMenuWriter.WriteLine("End If");
                         AddToCascadingMenuWriter.WriteLine("Next");
                         AddToCascadingMenuWriter.WriteLine("Set FSO = CreateObject(\"Scripting.FileSystemObject\")");
-                        // Appends NewCommand followed by ";", the same format that
+                        // Appends KeyName followed by ";", the same format that
                         // get_items_of_menu splits on.
-                        AddToCascadingMenuWriter.WriteLine("SubCommands = SubCommands & NewCommand & \";\"");
+                        AddToCascadingMenuWriter.WriteLine("SubCommands = SubCommands & KeyName & \";\"");
                         AddToCascadingMenuWriter.WriteLine("Call RegistryWrite(\"HKEY_CLASSES_ROOT\\Directory\\Background\\shell\\\"  + CommandLine(2), \"SubCommands\", SubCommands)");
                         AddToCascadingMenuWriter.WriteLine("If CommandLine(3) = \"Folder\" Then");
                         AddToCascadingMenuWriter.WriteLine("Icon = \"%SystemRoot%\\System32\\shell32.dll,4\"");
@@ -278,9 +280,9 @@ namespace CME_Part1
                         AddToCascadingMenuWriter.WriteLine("End If");
 
                         AddToCascadingMenuWriter.WriteLine("Path = \"explorer /root,\" & CommandLine(1)");
-                        AddToCascadingMenuWriter.WriteLine("Call RegistryWrite(\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\\" & NewCommand, \"Icon\", Icon)");
-                        AddToCascadingMenuWriter.WriteLine("Call RegistryWrite(\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\\" & NewCommand, \"MUIVerb\", NewCommand)");
-                        AddToCascadingMenuWriter.WriteLine("Call RegistryWrite(\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\\" & NewCommand & \"\\command\", \"\", Path)");
+                        AddToCascadingMenuWriter.WriteLine("Call RegistryWrite(\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\\" & KeyName, \"Icon\", Icon)");
+                        AddToCascadingMenuWriter.WriteLine("Call RegistryWrite(\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\\" & KeyName, \"MUIVerb\", NewCommand)");
+                        AddToCascadingMenuWriter.WriteLine("Call RegistryWrite(\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\CommandStore\\shell\\\" & KeyName & \"\\command\", \"\", Path)");
                         AddToCascadingMenuWriter.Write("End If");
 
                         AddToCascadingMenuWriter.Close();
@@ -386,9 +388,9 @@ namespace CME_Part1
                     var subkeys = registryIOLM.get_subkeys(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\CommandStore\shell");
                     if (!overwrite)
                     {
-                        // This checks the CommandStore for the full key name, so a clash is
-                        // reported only for keys in this same menu.
-                        if (subkeys.Contains(itemName))
+                        // This checks the CommandStore for the full key name, ignoring case as key
+                        // names do, so a clash is reported only for keys in this same menu.
+                        if (subkeys.Contains(itemName, StringComparer.OrdinalIgnoreCase))
                         {
                             MessageBox.Show("This " + type + " name is already used for other file or folder in cascading menu. Name it differently.", "Item with same name exist", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return get_items_of_menu();
@@ -414,6 +416,15 @@ namespace CME_Part1
                         // the command key gets rewritten.
                         if (originalName != previousName)
                         {
+                            // A new name that another item's key already has is refused rather
+                            // than written over that item. A change of case or outer spaces only
+                            // keeps the item's own key.
+                            if (!string.Equals(originalName.Trim(), previousName.Trim(), StringComparison.OrdinalIgnoreCase) &&
+                                subkeys.Contains(itemName, StringComparer.OrdinalIgnoreCase))
+                            {
+                                MessageBox.Show("This " + type + " name is already used for other file or folder in cascading menu. Name it differently.", "Item with same name exist", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                return get_items_of_menu();
+                            }
                             // delete_item replaces menuitems while this loop is still running over
                             // the old array, and the rebuild that follows reads the new array.
                             foreach (items item in menuitems)
@@ -456,15 +467,15 @@ namespace CME_Part1
             }
         }
         /// <summary>
-        /// Items are matched by display name, so every item that shares the given Name is removed
-        /// from SubCommands.
+        /// Items are matched by key name, so only the given item is removed from SubCommands, even
+        /// where another item shows the same Name.
         /// </summary>
         public items[] delete_item(items menuitem)
         {
             string subCommands = "";
             foreach (items item in menuitems)
             {
-                if (menuitem.Name == item.Name)
+                if (menuitem.KeyName == item.KeyName)
                 { }
                 else
                     subCommands = subCommands + item.KeyName + ";";
@@ -475,17 +486,23 @@ namespace CME_Part1
         }
         /// <summary>
         /// A rename creates a new menu, copies each item into it, and then deletes this one.
-        /// Keeping the same name only rewrites the icon.
+        /// Keeping the same name, or one that differs only in case or outer spaces and so names the
+        /// same key, only rewrites the icon. A taken or empty name is refused and keeps this menu.
         /// </summary>
         public void edit_menu(string name, string icon = @"%SystemRoot%\System32\shell32.dll,46")
         {
-            if (name != Name)
+            if (!string.Equals(name.Trim(), Name, StringComparison.OrdinalIgnoreCase))
             {
                 cascadingMenu newName = new cascadingMenu(name, icon);
                 // canAdd is forced to true because this instance never ran get_items_of_menu.
                 // Without it, every add_item call here would be refused.
                 newName.canAdd = true;
+                bool refused = newName.Name == "" || registryIO.registry_exist_check(newName.CascadingMenuPath);
                 cascadingMenu.create_menu(name, icon);
+                if (refused)
+                {
+                    return;
+                }
                 if (menuitems != null)
                 {
                     foreach (items menuitem in menuitems)

@@ -34,12 +34,13 @@ namespace CME_Part1
             if (fileExt.StartsWith("."))
             {
 
-                // CreateSubKey creates the extension key if it is missing, so this lookup can
-                // write to the registry.
-                RegistryKey fileExtKey = Registry.ClassesRoot.CreateSubKey(fileExt);
-                if (fileExtKey.GetValue(null) != null)
+                // Opened read-only, so the lookup writes nothing and needs no write rights.
+                using (RegistryKey fileExtKey = Registry.ClassesRoot.OpenSubKey(fileExt))
                 {
-                    fileExtName = fileExtKey.GetValue(null).ToString();
+                    if (fileExtKey != null && fileExtKey.GetValue(null) != null)
+                    {
+                        fileExtName = fileExtKey.GetValue(null).ToString();
+                    }
                 }
             }
             else
@@ -73,13 +74,13 @@ namespace CME_Part1
                         }
                         else if (File.Exists(itemItem.Icon))
                         {
-                            Icon folderIcon = Icon.ExtractAssociatedIcon(itemItem.Icon);
-                            imageList.Images.Add(itemItem.Name, folderIcon);
+                            using (Icon folderIcon = Icon.ExtractAssociatedIcon(itemItem.Icon))
+                                imageList.Images.Add(itemItem.Name, folderIcon);
                         }
                         else if (File.Exists(itemItem.Location))
                         {
-                            Icon folderIcon = Icon.ExtractAssociatedIcon(itemItem.Location);
-                            imageList.Images.Add(itemItem.Name, folderIcon);
+                            using (Icon folderIcon = Icon.ExtractAssociatedIcon(itemItem.Location))
+                                imageList.Images.Add(itemItem.Name, folderIcon);
                         }
                         else
                         {
@@ -113,8 +114,8 @@ namespace CME_Part1
                         {
                             if (File.Exists(menu.Icon))
                             {
-                                Icon folderIcon = Icon.ExtractAssociatedIcon(menu.Icon);
-                                imageList1.Images.Add(menu.Name, folderIcon);
+                                using (Icon folderIcon = Icon.ExtractAssociatedIcon(menu.Icon))
+                                    imageList1.Images.Add(menu.Name, folderIcon);
                             }
                             else
                             {

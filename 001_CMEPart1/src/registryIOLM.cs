@@ -35,13 +35,15 @@ namespace CME_Part1
         }
 
         /// <summary>
-        /// A null valueToSet writes the key's default value. If the key could not be opened, this
-        /// throws a NullReferenceException.
+        /// A null valueToSet writes the key's default value. The key is created here, not through
+        /// RegistryKeyWriter, so that a failure (no rights, for example) throws its own exception.
         /// </summary>
         public static void RegistryValueWriter(string registryPath, string value, string valueToSet = null)
         {
-            RegistryKey myregkey1 = RegistryKeyWriter(registryPath);
-            myregkey1.SetValue(valueToSet, value);
+            using (RegistryKey myregkey1 = Registry.LocalMachine.CreateSubKey(registryPath))
+            {
+                myregkey1.SetValue(valueToSet, value);
+            }
         }
 
         /// <summary>
@@ -54,10 +56,11 @@ namespace CME_Part1
             {
                 try
                 {
-                    RegistryKey myRegKey;
-                    myRegKey = Registry.LocalMachine.OpenSubKey(registryPath);
-                    object myObject = myRegKey.GetValue(valueToRead);
-                    return myObject;
+                    using (RegistryKey myRegKey = Registry.LocalMachine.OpenSubKey(registryPath))
+                    {
+                        object myObject = myRegKey.GetValue(valueToRead);
+                        return myObject;
+                    }
                 }
                 catch
                 {
@@ -80,8 +83,11 @@ namespace CME_Part1
             {
                 try
                 {
-                    output = Registry.LocalMachine.OpenSubKey(registryPath).GetValueNames();
-                    return output;
+                    using (RegistryKey myRegKey = Registry.LocalMachine.OpenSubKey(registryPath))
+                    {
+                        output = myRegKey.GetValueNames();
+                        return output;
+                    }
                 }
                 catch
                 {
@@ -101,8 +107,11 @@ namespace CME_Part1
         {
             if (RegistryExistCheck(registryPath))
             {
-                string[] output = Registry.LocalMachine.OpenSubKey(registryPath).GetSubKeyNames();
-                return output;
+                using (RegistryKey myRegKey = Registry.LocalMachine.OpenSubKey(registryPath))
+                {
+                    string[] output = myRegKey.GetSubKeyNames();
+                    return output;
+                }
             }
             else
                 return null;
@@ -114,15 +123,16 @@ namespace CME_Part1
         /// </summary>
         public static bool RegistryExistCheck(string registryPath)
         {
-            RegistryKey myRegKey;
-            myRegKey = Registry.LocalMachine.OpenSubKey(registryPath);
-            if (myRegKey != null)
+            using (RegistryKey myRegKey = Registry.LocalMachine.OpenSubKey(registryPath))
             {
-                return true;
-            }
-            else
-            {
-                return false;
+                if (myRegKey != null)
+                {
+                    return true;
+                }
+                else
+                {
+                    return false;
+                }
             }
         }
         /// <summary>
@@ -150,8 +160,11 @@ namespace CME_Part1
             {
                 try
                 {
-                    count = Registry.LocalMachine.OpenSubKey(registryPath).SubKeyCount;
-                    return count;
+                    using (RegistryKey myRegKey = Registry.LocalMachine.OpenSubKey(registryPath))
+                    {
+                        count = myRegKey.SubKeyCount;
+                        return count;
+                    }
                 }
                 catch
                 {
