@@ -38,7 +38,7 @@ namespace Tests
         /// <summary>
         /// Shows a dialog; once it is up, sets its named controls and clicks the named button.
         /// </summary>
-        private static void Submit(Form dialog, string button, Action<Func<string, Control>> fill)
+        private static DialogResult Submit(Form dialog, string button, Action<Func<string, Control>> fill)
         {
             Func<string, Control> control = name => dialog.Controls.Find(name, true).Single();
             dialog.Shown += (sender, e) =>
@@ -47,7 +47,7 @@ namespace Tests
                 ((Button)control(button)).PerformClick();
             };
             using (dialog)
-                dialog.ShowDialog();
+                return dialog.ShowDialog();
         }
 
         private static string Command(string name)
@@ -103,6 +103,16 @@ namespace Tests
 
             Assert.Equal(new[] { "notes", "cme2-tests" }, Rows());
             Assert.Equal("\"" + file + "\" -x", Command("notes"));
+
+            // A file that is not there is refused, and the dialog does not answer OK.
+            var result = DialogResult.None;
+            Assert.Equal(new[] { CME_Part2.Properties.Resources.EditFileDialog_File_not_found },
+                MessageBoxes.Close(() => result = Submit(new CME_Part2.FileDialog(), "buttonAddFile", control =>
+                {
+                    control("textBoxName").Text = "missing";
+                    control("textBoxPath").Text = Path.Combine(folder, "missing.txt");
+                })));
+            Assert.NotEqual(DialogResult.OK, result);
         }
 
         [Fact]
@@ -115,6 +125,34 @@ namespace Tests
             Assert.Equal(new[] { "notes", "docs" }, Rows());
             Assert.Equal("explorer /root," + folder, Command("docs"));
             Assert.Null(Registry.ClassesRoot.OpenSubKey(Shell + @"\cme2-tests"));
+
+            // A new name that another shortcut has is refused, and that shortcut is kept.
+            Assert.Equal(new[] { CME_Part2.Properties.Resources.Helpermethods_Item_with_this_name_exist },
+                MessageBoxes.Close(() => Helpermethods.add_item("notes", folder, "", "", "folder", true, "docs")));
+            Assert.Equal("\"" + file + "\" -x", Command("notes"));
+            Assert.Equal(new[] { "notes", "docs" }, Rows());
+
+            // Edit opens the folder dialog on the whole path, comma and all.
+            var commas = Directory.CreateDirectory(Path.Combine(folder, "a,b")).FullName;
+            Helpermethods.add_item("commas", commas);
+            Rows();
+            listViewItems.CreateControl();
+            listViewItems.Items.Cast<ListViewItem>().Single(item => item.Text == "commas").Selected = true;
+            string shownPath = null;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (var dialog in Application.OpenForms.OfType<EditFolderDialog>().ToList())
+                    {
+                        shownPath = dialog.Controls.Find("textBoxPath", true).Single().Text;
+                        dialog.Close();
+                    }
+                };
+                timer.Start();
+                Helpermethods.item_details(listViewItems);
+            }
+            Assert.Equal(commas, shownPath);
         }
 
         [Fact]

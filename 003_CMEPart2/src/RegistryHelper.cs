@@ -35,11 +35,12 @@ internal sealed class RegistryHelper
     /// <param name="registryValue">String - value name</param>
     public static void SetValue(string location, string value, string registryValue)
     {
-        // CreateKey returns null when the key cannot be created or opened (for example without
-        // write access to HKEY_CLASSES_ROOT), and the next line then throws
-        // NullReferenceException.
-        RegistryKey key = RegistryHelper.CreateKey(location);
-        key.SetValue(registryValue, value);
+        // The key is created here, not through CreateKey, so that a failure (for example without
+        // write access to HKEY_CLASSES_ROOT) throws its own exception.
+        using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(location))
+        {
+            key.SetValue(registryValue, value);
+        }
     }
 
     /// <summary>
@@ -55,9 +56,11 @@ internal sealed class RegistryHelper
         if (ValueExists(location, value)) { RegistryKey key;
             try
             {
-                key = Registry.ClassesRoot.OpenSubKey(location);
-                object rValue = key.GetValue(value);
-                return rValue;
+                using (key = Registry.ClassesRoot.OpenSubKey(location))
+                {
+                    object rValue = key.GetValue(value);
+                    return rValue;
+                }
             }
             catch { return null; }
         }
@@ -77,8 +80,11 @@ internal sealed class RegistryHelper
         {
             try
             {
-                products = Registry.ClassesRoot.OpenSubKey(location).GetValueNames();
-                return products;
+                using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(location))
+                {
+                    products = key.GetValueNames();
+                    return products;
+                }
             }
             catch { return products; }
         }
@@ -99,8 +105,11 @@ internal sealed class RegistryHelper
         {
             // Not wrapped in try, so a security or IO error while opening or reading the key
             // reaches the caller.
-            string[] products = Registry.ClassesRoot.OpenSubKey(location).GetSubKeyNames();
-            return products;
+            using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(location))
+            {
+                string[] products = key.GetSubKeyNames();
+                return products;
+            }
         }
         else { return null; }
 
@@ -113,15 +122,16 @@ internal sealed class RegistryHelper
     /// <returns>bool</returns>
     public static bool KeyExists(string location)
     {
-        // The opened key is not disposed here, and existence means it could be opened with read
-        // access.
-        RegistryKey key = Registry.ClassesRoot.OpenSubKey(location);
-        if (key != null)
+        // Existence means the key could be opened with read access.
+        using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(location))
         {
-            if (key != null) { return true; }
+            if (key != null)
+            {
+                if (key != null) { return true; }
+                else { return false; }
+            }
             else { return false; }
         }
-        else { return false; }
     }
 
     /// <summary>
@@ -152,8 +162,11 @@ internal sealed class RegistryHelper
         {
             try
             {
-                count = Registry.ClassesRoot.OpenSubKey(location).SubKeyCount;
-                return count;
+                using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(location))
+                {
+                    count = key.SubKeyCount;
+                    return count;
+                }
             }
             catch { return count; }
         }

@@ -40,9 +40,12 @@ namespace CME_Part2
         public static void registry_value_writer(string registryPath, string value, string valueToSet = null)
         {
 
-            RegistryKey registryKey = registryIO.registry_key_writer(registryPath);
-
-            registryKey.SetValue(valueToSet, value);
+            // The key is created here, not through registry_key_writer, so that a failure (no
+            // rights, for example) throws its own exception.
+            using (RegistryKey registryKey = Registry.ClassesRoot.CreateSubKey(registryPath))
+            {
+                registryKey.SetValue(valueToSet, value);
+            }
 
         }
         /// <summary>
@@ -59,11 +62,12 @@ namespace CME_Part2
 
                 try
                 {
-                    RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath);
+                    using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
+                    {
+                        object value = registryKey.GetValue(valueToRead);
 
-                    object value = registryKey.GetValue(valueToRead);
-
-                    return value;
+                        return value;
+                    }
                 }
 
                 catch
@@ -93,9 +97,12 @@ namespace CME_Part2
 
                 try
                 {
-                    values = Registry.ClassesRoot.OpenSubKey(registryPath).GetValueNames();
+                    using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
+                    {
+                        values = registryKey.GetValueNames();
 
-                    return values;
+                        return values;
+                    }
                 }
                 catch
                 {
@@ -124,9 +131,12 @@ namespace CME_Part2
             {
 
 
-                string[] values = Registry.ClassesRoot.OpenSubKey(registryPath).GetSubKeyNames();
+                using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
+                {
+                    string[] values = registryKey.GetSubKeyNames();
 
-                return values;
+                    return values;
+                }
             }
 
 
@@ -137,11 +147,12 @@ namespace CME_Part2
         }
         public static bool registry_exist_check(string registryPath)
         {
-            RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath);
-
-            if (registryKey != null)
+            using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
             {
-                return true;
+                if (registryKey != null)
+                {
+                    return true;
+                }
             }
 
 
@@ -172,9 +183,12 @@ namespace CME_Part2
             {
                 try
                 {
-                    count = Registry.ClassesRoot.OpenSubKey(registryPath).SubKeyCount;
+                    using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
+                    {
+                        count = registryKey.SubKeyCount;
 
-                    return count;
+                        return count;
+                    }
                 }
                 catch
                 {
@@ -272,21 +286,20 @@ namespace CME_Part2
 
 
                 // Arguments are taken to start two characters past the last quote, skipping the
-                // quote and the space that add_item writes after it; the +3 guard demands more
-                // than one character there, so a single-character argument is dropped.
-                if (LastIndex != -1 && LastIndex + 3 < command.Length)
+                // quote and the space that add_item writes after it.
+                if (LastIndex != -1 && LastIndex + 2 < command.Length)
                 {
                     arguments = command.Substring(LastIndex + 2);
                 }
 
 
-                // Folder entries are stored as "explorer /root,<path>", so splitting on commas
-                // yields the folder as the second term; a folder path that itself contains a comma
-                // is cut short at that comma.
-                string[] terms = command.Split(new char[1] { ',' });
+                // Folder entries are stored as "explorer /root,<path>", so splitting at the first
+                // comma yields the folder as the second term, commas and all; a quoted file entry
+                // is never split.
+                string[] terms = command.Split(new char[1] { ',' }, 2);
 
 
-                if (terms.Length > 1)
+                if (terms.Length > 1 && !command.StartsWith("\""))
                 {
                     command = terms[1];
                 }
@@ -344,17 +357,18 @@ namespace CME_Part2
         public static String generate_fileExtName(string fileExt)
         {
             string protogID = fileExt;
-            // Only names starting with a dot are treated as extensions. CreateSubKey creates the
-            // key under HKEY_CLASSES_ROOT if it is missing, and the extension is returned
-            // unchanged when the key has no default value.
+            // Only names starting with a dot are treated as extensions. The key is only opened for
+            // reading, and the extension is returned unchanged when the key is missing or has no
+            // default value.
             if (fileExt.StartsWith("."))
             {
-                RegistryKey testKey = Registry.ClassesRoot.CreateSubKey(fileExt);
-
-                if (testKey.GetValue(null) != null)
+                using (RegistryKey testKey = Registry.ClassesRoot.OpenSubKey(fileExt))
                 {
-                    protogID = testKey.GetValue(null).ToString();
+                    if (testKey != null && testKey.GetValue(null) != null)
+                    {
+                        protogID = testKey.GetValue(null).ToString();
 
+                    }
                 }
             }
             else
@@ -380,12 +394,13 @@ namespace CME_Part2
                 var os = Environment.OSVersion;
 
 
-                if (overwrite || !registryIO.registry_exist_check(@"Directory\Background\shell\" + name))
+                if ((overwrite && string.Equals(previousName, name, StringComparison.OrdinalIgnoreCase)) ||
+                    !registryIO.registry_exist_check(@"Directory\Background\shell\" + name))
                 {
                     // On an edit with a new name the old key is removed before the new one is
-                    // written, so the rename leaves no duplicate entry. The existence check above
-                    // is skipped when overwriting, so an edit can replace another entry that
-                    // already has the new name.
+                    // written, so the rename leaves no duplicate entry. An edit skips the existence
+                    // check above only while it keeps its own name, in any case, so it never
+                    // replaces another entry.
                     if (overwrite && previousName != name)
                     {
                         registryIO.registry_key_delete(@"Directory\Background\shell\" + previousName);
@@ -441,13 +456,15 @@ namespace CME_Part2
                                                 // the icon.
                                                 pathIcon = helpermethods.generate_fileExtName(ext);
 
-                                                RegistryKey aModuleName = Registry.ClassesRoot.OpenSubKey(pathIcon+ @"\DefaultIcon");
-                                                if (aModuleName != null)
+                                                using (RegistryKey aModuleName = Registry.ClassesRoot.OpenSubKey(pathIcon+ @"\DefaultIcon"))
                                                 {
+                                                    if (aModuleName != null)
+                                                    {
 
-                                                    pathIcon = aModuleName.GetValue(null).ToString();
+                                                        pathIcon = Convert.ToString(aModuleName.GetValue(null));
 
 
+                                                    }
                                                 }
                                             }
                                             else
@@ -597,8 +614,8 @@ namespace CME_Part2
                                         // file path and falls through to the command checks.
                                         if (File.Exists(iconValue))
                                         {
-                                            appIcon = System.Drawing.Icon.ExtractAssociatedIcon(iconValue);
-                                            imageList1.Images.Add(item, appIcon);
+                                            using (appIcon = System.Drawing.Icon.ExtractAssociatedIcon(iconValue))
+                                                imageList1.Images.Add(item, appIcon);
 
                                         }
                                         else
@@ -608,15 +625,15 @@ namespace CME_Part2
                                             // matches nothing in the list.
                                             if (command.Contains("explorer /root,"))
                                             {
-                                                string[] terms = command.Split(new char[1] { ',' });
+                                                string[] terms = command.Split(new char[1] { ',' }, 2);
 
                                                 command = terms[1];
 
                                                 if (File.Exists(command))
                                                 {
 
-                                                    appIcon = System.Drawing.Icon.ExtractAssociatedIcon(command);
-                                                    imageList1.Images.Add(item, appIcon);
+                                                    using (appIcon = System.Drawing.Icon.ExtractAssociatedIcon(command))
+                                                        imageList1.Images.Add(item, appIcon);
 
                                                 }
                                             }

@@ -58,6 +58,9 @@ namespace CME_Part2
             {
                 MessageBox.Show(Resources.EditFileDialog_Specified_file_not_found, Resources.EditFileDialog_File_not_found,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // Add closes the dialog with OK unless the result is cleared, so it stays open for a
+                // corrected path.
+                DialogResult = DialogResult.None;
                 return;
             }
 
@@ -70,7 +73,11 @@ namespace CME_Part2
                     var result = MessageBox.Show(Resources.EditFileDialog_Specified_icon_not_found,
                         Resources.EditFileDialog_Icon_not_found, MessageBoxButtons.YesNo,
                         MessageBoxIcon.Warning);
-                    if (result == DialogResult.No) return;
+                    if (result == DialogResult.No)
+                    {
+                        DialogResult = DialogResult.None;
+                        return;
+                    }
                 }
 
 

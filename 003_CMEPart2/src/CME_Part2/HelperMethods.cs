@@ -51,10 +51,11 @@ namespace CME_Part2
                 {
                     ','
                 };
-                string[] parts = text.Split(delimiters);
+                string[] parts = text.Split(delimiters, 2);
                 string path = path_arguments;
-                // In the explorer form, the text after the comma is the target.
-                if (parts.Length > 1)
+                // In the explorer form, the text after the first comma is the target, commas and
+                // all. The quoted form is never split.
+                if (parts.Length > 1 && !path_arguments.StartsWith("\""))
                     path = parts[1];
                 else if (path_file_end != -1)
                     path = path_arguments.Substring(1, path_file_end - 1);
@@ -90,17 +91,17 @@ namespace CME_Part2
 
         /// <summary>
         /// For a value starting with ".", returns the class name stored as the default value of
-        /// that extension's key, or the extension itself if there is none. CreateSubKey creates the
-        /// key when it is absent, so this call can write to the registry.
+        /// that extension's key, or the extension itself if there is none. The key is only opened
+        /// for reading, so this call writes nothing.
         /// </summary>
         public static string generate_fileExtName(string fileExt)
         {
             string fileExtName = fileExt;
             if (fileExt.StartsWith("."))
             {
-                RegistryKey extCo = Registry.ClassesRoot.CreateSubKey(fileExt);
-                if (extCo != null && extCo.GetValue(null) != null)
-                    fileExtName = extCo.GetValue(null).ToString();
+                using (RegistryKey extCo = Registry.ClassesRoot.OpenSubKey(fileExt))
+                    if (extCo != null && extCo.GetValue(null) != null)
+                        fileExtName = extCo.GetValue(null).ToString();
             }
             else
             {
@@ -111,9 +112,9 @@ namespace CME_Part2
         }
 
         /// <summary>
-        /// All inputs are trimmed, and both name and path must be non-empty. Without overwrite, an
-        /// existing name is refused. With overwrite and a changed name, the old key is deleted
-        /// before the new one is written.
+        /// All inputs are trimmed, and both name and path must be non-empty. An existing name is
+        /// refused, unless an edit (overwrite) keeps its own name, in any case. With overwrite and a
+        /// changed name, the old key is deleted before the new one is written.
         /// </summary>
         public static void add_item(string name, string path, string icon = "", string arguments = "",
             string type = "folder", bool overwrite = false, string previousName = null)
@@ -125,7 +126,8 @@ namespace CME_Part2
             if (!string.IsNullOrEmpty(name) && !string.IsNullOrEmpty(path))
             {
                 OperatingSystem os = Environment.OSVersion;
-                if (overwrite || !registry_exist_check($"Directory\\Background\\shell\\{name}"))
+                if ((overwrite && string.Equals(previousName, name, StringComparison.OrdinalIgnoreCase)) ||
+                    !registry_exist_check($"Directory\\Background\\shell\\{name}"))
                 {
                     if (overwrite && (previousName != name))
                     {
@@ -162,10 +164,10 @@ namespace CME_Part2
                                         if (exeExt != ".exe")
                                         {
                                             string fileExtName = generate_fileExtName(exeExt);
-                                            RegistryKey icon_co =
-                                                Registry.ClassesRoot.OpenSubKey(fileExtName + "\\DefaultIcon");
-                                            if (icon_co != null)
-                                                exeName = icon_co.GetValue(null).ToString();
+                                            using (RegistryKey icon_co =
+                                                Registry.ClassesRoot.OpenSubKey(fileExtName + "\\DefaultIcon"))
+                                                if (icon_co != null)
+                                                    exeName = Convert.ToString(icon_co.GetValue(null));
                                         }
 
                                         registry_value_writer($"Directory\\Background\\shell\\{name}",
@@ -255,8 +257,8 @@ namespace CME_Part2
                                     {
                                         if (File.Exists(icon_p))
                                         {
-                                            Icon icon = Icon.ExtractAssociatedIcon(icon_p);
-                                            h_imgs.Images.Add(subkey, icon);
+                                            using (Icon icon = Icon.ExtractAssociatedIcon(icon_p))
+                                                h_imgs.Images.Add(subkey, icon);
                                         }
                                         else
                                         {
@@ -266,11 +268,11 @@ namespace CME_Part2
                                                 {
                                                     ','
                                                 };
-                                                path_orginal = path_orginal.Split(delimiters)[1];
+                                                path_orginal = path_orginal.Split(delimiters, 2)[1];
                                                 if (File.Exists(path_orginal))
                                                 {
-                                                    Icon icon = Icon.ExtractAssociatedIcon(path_orginal);
-                                                    h_imgs.Images.Add(subkey, icon);
+                                                    using (Icon icon = Icon.ExtractAssociatedIcon(path_orginal))
+                                                        h_imgs.Images.Add(subkey, icon);
                                                 }
                                             }
                                             else

@@ -39,11 +39,12 @@ namespace CME_Part2
         /// </summary>
         public static void registry_value_writer(string registryPath, string value, string valueToSet = null)
         {
-            RegistryKey key;
-            key = registry_key_writer(registryPath);
-            if (key == null)
-                return;
-            key.SetValue(valueToSet, value);
+            using (RegistryKey key = registry_key_writer(registryPath))
+            {
+                if (key == null)
+                    return;
+                key.SetValue(valueToSet, value);
+            }
         }
         // Main method to read a registry's value
         public static Object read_registry_value(string registryPath, string valueToRead = "")
@@ -58,10 +59,11 @@ namespace CME_Part2
             // value of the branch endpoint
             try
             {
-                RegistryKey key;
-                key = Registry.ClassesRoot.OpenSubKey(registryPath);
-                Object myObject = key.GetValue(valueToRead);
-                return myObject;
+                using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(registryPath))
+                {
+                    Object myObject = key.GetValue(valueToRead);
+                    return myObject;
+                }
             }
             catch
             {
@@ -80,8 +82,11 @@ namespace CME_Part2
 
             try
             {
-                childValue = Registry.ClassesRoot.OpenSubKey(registryPath).GetValueNames();
-                return childValue;
+                using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(registryPath))
+                {
+                    childValue = key.GetValueNames();
+                    return childValue;
+                }
             }
 
             catch
@@ -101,8 +106,11 @@ namespace CME_Part2
         {
             if (registry_exist_check(registryPath))
             {
-                String[] subKeys = Registry.ClassesRoot.OpenSubKey(registryPath).GetSubKeyNames();
-                return subKeys;
+                using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(registryPath))
+                {
+                    String[] subKeys = key.GetSubKeyNames();
+                    return subKeys;
+                }
             }
             else
                 return null;
@@ -115,18 +123,18 @@ namespace CME_Part2
         /// <returns>Boolean</returns>
         public static bool registry_exist_check(string registryPath)
         {
-            RegistryKey key;
             // OpenSubKey opens the key read-only and returns null for a missing key. Access
             // exceptions are not caught here.
-            key = Registry.ClassesRoot.OpenSubKey(registryPath);
-
-            if (key != null)
+            using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(registryPath))
             {
-                return true;
-            }
-            else
-            {
-                return false;
+                if (key != null)
+                {
+                    return true;
+                }
+                else
+                {
+                    return false;
+                }
             }
 
         }
@@ -155,8 +163,11 @@ namespace CME_Part2
             {
                 try
                 {
-                    subKeyCount = Registry.ClassesRoot.OpenSubKey(registryPath).SubKeyCount;
-                    return subKeyCount;
+                    using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(registryPath))
+                    {
+                        subKeyCount = key.SubKeyCount;
+                        return subKeyCount;
+                    }
                 }
                 catch
                 {
