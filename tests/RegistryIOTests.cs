@@ -16,6 +16,7 @@ namespace Tests
             source.SetValue("text", "hello", RegistryValueKind.String);
             source.SetValue("number", 42, RegistryValueKind.DWord);
             source.SetValue("lines", new[] { "a", "b" }, RegistryValueKind.MultiString);
+            source.SetValue("path", @"%HOME%\bin", RegistryValueKind.ExpandString);
             source.CreateSubKey("child").SetValue("count", 7L, RegistryValueKind.QWord);
             return source;
         }
@@ -28,6 +29,8 @@ namespace Tests
             Assert.Equal(RegistryValueKind.DWord, key.GetValueKind("number"));
             Assert.Equal(new[] { "a", "b" }, key.GetValue("lines"));
             Assert.Equal(RegistryValueKind.MultiString, key.GetValueKind("lines"));
+            Assert.Equal(@"%HOME%\bin", key.GetValue("path", null, RegistryValueOptions.DoNotExpandEnvironmentNames));
+            Assert.Equal(RegistryValueKind.ExpandString, key.GetValueKind("path"));
             RegistryKey child = key.OpenSubKey("child");
             Assert.Equal(7L, child.GetValue("count"));
             Assert.Equal(RegistryValueKind.QWord, child.GetValueKind("count"));

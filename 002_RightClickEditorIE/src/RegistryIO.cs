@@ -25,9 +25,10 @@ namespace Right_Click_Editor_IE
                     {
                         string[] valueNames = sourceKey.GetValueNames();
                         // Passing the source value kind keeps each value's registry type instead
-                        // of letting SetValue infer one from the .NET object.
+                        // of letting SetValue infer one from the .NET object. An expandable string
+                        // is read unexpanded, so its variable references are copied as they are.
                         foreach (string valueName in valueNames)
-                            destinationKey.SetValue(valueName, sourceKey.GetValue(valueName), sourceKey.GetValueKind(valueName));
+                            destinationKey.SetValue(valueName, sourceKey.GetValue(valueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames), sourceKey.GetValueKind(valueName));
                     }
                 }
 
@@ -43,13 +44,15 @@ namespace Right_Click_Editor_IE
                         foreach (string subkeyName in subkeyNames)
                         {
                             //create a subkey with the same name in destination
-                            RegistryKey subkey_destination = destinationKey.CreateSubKey(subkeyName);
-
-                            //open the source subkey
-                            RegistryKey subkey_source = sourceKey.OpenSubKey(subkeyName);
-
-                            //recursively call registry_copy to copy the source subkey
-                            registry_copy(subkey_source, subkey_destination);
+                            using (RegistryKey subkey_destination = destinationKey.CreateSubKey(subkeyName))
+                            {
+                                //open the source subkey
+                                using (RegistryKey subkey_source = sourceKey.OpenSubKey(subkeyName))
+                                {
+                                    //recursively call registry_copy to copy the source subkey
+                                    registry_copy(subkey_source, subkey_destination);
+                                }
+                            }
                         }
                     }
                 }
@@ -86,8 +89,9 @@ namespace Right_Click_Editor_IE
                 {
                     // If the source path is not found under the hive, nothing is copied or deleted
                     // and the method still returns true.
-                    if (Registry.ClassesRoot.OpenSubKey(key_name) != null)
+                    if (Registry.ClassesRoot.OpenSubKey(key_name) is RegistryKey opened)
                     {
+                        opened.Close();
                         //open the source key for writing to check that Windows permits changing it
                         try
                         {
@@ -114,8 +118,9 @@ namespace Right_Click_Editor_IE
                 // Same probe, copy and delete steps as for HKEY_CLASSES_ROOT.
                 if (key_names[0].Contains("HKEY_LOCAL_MACHINE"))
                 {
-                    if (Registry.LocalMachine.OpenSubKey(key_name) != null)
+                    if (Registry.LocalMachine.OpenSubKey(key_name) is RegistryKey opened)
                     {
+                        opened.Close();
                         try
                         {
                             Registry.LocalMachine.CreateSubKey(key_name);
@@ -132,8 +137,9 @@ namespace Right_Click_Editor_IE
                 }
                 if (key_names[0].Contains("HKEY_CURRENT_USER"))
                 {
-                    if (Registry.CurrentUser.OpenSubKey(key_name) != null)
+                    if (Registry.CurrentUser.OpenSubKey(key_name) is RegistryKey opened)
                     {
+                        opened.Close();
                         try
                         {
                             Registry.CurrentUser.CreateSubKey(key_name);
@@ -150,8 +156,9 @@ namespace Right_Click_Editor_IE
                 }
                 if (key_names[0].Contains("HKEY_CURRENT_CONFIG"))
                 {
-                    if (Registry.CurrentConfig.OpenSubKey(key_name) != null)
+                    if (Registry.CurrentConfig.OpenSubKey(key_name) is RegistryKey opened)
                     {
+                        opened.Close();
                         try
                         {
                             Registry.CurrentConfig.CreateSubKey(key_name);
@@ -168,8 +175,9 @@ namespace Right_Click_Editor_IE
                 }
                 if (key_names[0].Contains("HKEY_USERS"))
                 {
-                    if (Registry.Users.OpenSubKey(key_name) != null)
+                    if (Registry.Users.OpenSubKey(key_name) is RegistryKey opened)
                     {
+                        opened.Close();
                         try
                         {
                             Registry.Users.CreateSubKey(key_name);
