@@ -170,7 +170,7 @@ namespace CME_Part1
             }
 
             // Apart from EditMenu's initializer, this is the only place that sets _canAdd. AddItem
-            // therefore refuses until the items have been read once. The limit is 16 items per
+            // therefore refuses a new item until the items have been read once. The limit is 16 items per
             // menu.
             _canAdd = tempItems.Count() < 16;
             Menuitems = tempItems.ToArray();
@@ -413,7 +413,8 @@ namespace CME_Part1
         public Items[] AddItem(string itemName, string itemPath, string iconPath = "", string arguments = "", string type = "folder", bool overwrite = false, string previousName = "")
         {
             //Validations
-            if (!_canAdd)
+            // An edit adds no item, so only a new item is held to the limit.
+            if (!_canAdd && !overwrite)
             {
                 MessageBox.Show(CME_Part1.Properties.Resources.
                     AddItem_add_more_than_16_items_in_cascading_menu_, CME_Part1.Properties.Resources.
@@ -421,8 +422,8 @@ namespace CME_Part1
                 return Menuitems;
             }
 
-            // The raw name is kept for the display name and for the emptiness check. The suffixed
-            // name below becomes the CommandStore key.
+            // The raw name is kept for the display name. The suffixed name below becomes the
+            // CommandStore key.
             string tempItemName = itemName;
 
             //Trim
@@ -434,7 +435,7 @@ namespace CME_Part1
             //Add cascading menu name at the end to maintain unique shortcut name.
             itemName = itemName + "." + Name;
 
-            if (!(String.IsNullOrEmpty(tempItemName)) && !(String.IsNullOrEmpty(itemPath)))
+            if (!(String.IsNullOrWhiteSpace(tempItemName)) && !(String.IsNullOrEmpty(itemPath)))
             {
                 //Trim
                 arguments = arguments.Trim();
@@ -450,10 +451,13 @@ namespace CME_Part1
                     if (extension != ".exe")
                     {
                         string extName = Helpermethods.GenerateFileExtName(extension);
-                        RegistryKey key = Registry.ClassesRoot.OpenSubKey(extName + "\\DefaultIcon");
-                        if (key != null)
+                        using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(extName + "\\DefaultIcon"))
                         {
-                            tempIconPath = key.GetValue(null).ToString();
+                            // A DefaultIcon key without a default value gives "", and so the item path.
+                            if (key != null)
+                            {
+                                tempIconPath = Convert.ToString(key.GetValue(null));
+                            }
                         }
                     }
 

@@ -330,9 +330,9 @@ namespace CME_Part1
         /// </summary>
         public items[] add_item(string itemName, string itemPath, string iconPath = "", string arguments = "", string type = "folder", bool overwrite = false, string previousName="")
         {
-            // canAdd is only set by get_items_of_menu. On a fresh instance it is false, and the
-            // add is refused.
-            if (canAdd)
+            // canAdd is only set by get_items_of_menu. On a fresh instance it is false, and a new
+            // item is refused. An edit (overwrite) adds no item and is not held to the limit.
+            if (canAdd || overwrite)
             {
                 string originalName = itemName;
                 itemName = itemName.Trim();
@@ -340,9 +340,8 @@ namespace CME_Part1
                 arguments = arguments.Trim();
                 iconPath = iconPath.Trim();
                 itemName = itemName + "." + this.Name;
-                // originalName is tested before trimming, so a name made only of spaces passes
-                // this check.
-                if (originalName != null && originalName != "" && itemPath != "" && itemPath != null)
+                // A name made only of spaces counts as empty.
+                if (!String.IsNullOrWhiteSpace(originalName) && itemPath != "" && itemPath != null)
                 {
                     arguments = arguments.Trim();
                     if (iconPath == "" && type == "file")
@@ -352,12 +351,14 @@ namespace CME_Part1
                         if (fileExt != ".exe")
                         {
                             String fileExtName = helpermethods.generate_fileExtName(fileExt);
-                            RegistryKey IconPath = Registry.ClassesRoot.OpenSubKey(fileExtName + @"\DefaultIcon", false);
-                            if (IconPath != null)
+                            using (RegistryKey IconPath = Registry.ClassesRoot.OpenSubKey(fileExtName + @"\DefaultIcon", false))
                             {
-                                // With no extension-specific DefaultIcon, the file itself serves
-                                // as the icon source.
-                                ext = IconPath.GetValue(null).ToString();
+                                if (IconPath != null)
+                                {
+                                    // With no extension-specific DefaultIcon, or one without a
+                                    // default value, the file itself serves as the icon source.
+                                    ext = Convert.ToString(IconPath.GetValue(null));
+                                }
                             }
                         }
                         if (ext != "")
