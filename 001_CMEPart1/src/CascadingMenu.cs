@@ -138,10 +138,10 @@ namespace CME_Part1
 
                     //Extract Icon if Any
                     string tempString = command;
-                    // The explorer form is split at its first comma, so `explorer /root,C:\Docs` gives
-                    // Location "C:\Docs" and a comma in the path stays in it. The quoted form is
-                    // never split. These parsers and the two formats built in AddItem have to change
-                    // together.
+                    // The explorer form is split at its first comma, so `explorer /root,C:\Docs`
+                    // gives Location "C:\Docs" and a comma in the path stays in it. The quoted form
+                    // is never split. These parsers and the two formats built in AddItem have to
+                    // change together.
                     string[] argument = tempString.Split(new[] {','}, 2);
 
                     if (argument.Length > 1 && !command.StartsWith("\""))
@@ -170,8 +170,8 @@ namespace CME_Part1
             }
 
             // Apart from EditMenu's initializer, this is the only place that sets _canAdd. AddItem
-            // therefore refuses a new item until the items have been read once. The limit is 16 items per
-            // menu.
+            // therefore refuses a new item until the items have been read once. The limit is 16
+            // items per menu.
             _canAdd = tempItems.Count() < 16;
             Menuitems = tempItems.ToArray();
             return Menuitems;
