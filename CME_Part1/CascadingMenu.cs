@@ -93,10 +93,10 @@ namespace CME_Part1
             string SubCommands = RegistryIO.ReadRegistryValue(_cascadingMenuPath, "SubCommands").ToString();
 
             // Splitting The SubCommands To Individual Subcommands
-            string[] separationgChar = { ";" };
+            string[] separators = { ";" };
             // Every writer ends each key with ";", so the trailing empty entry is dropped here. An
             // empty SubCommands gives an empty item list.
-            string[] splitted = SubCommands.Split(separationgChar, StringSplitOptions.RemoveEmptyEntries);
+            string[] splitted = SubCommands.Split(separators, StringSplitOptions.RemoveEmptyEntries);
 
             List<Items> tempItems = new List<Items>();
 
@@ -136,17 +136,16 @@ namespace CME_Part1
                         items.Arguments = command.Substring(lastIndex + 2);
                     }
 
-                    //Extract Icon if Any
-                    string tempString = command;
+                    //Extract The Location
                     // The explorer form is split at its first comma, so `explorer /root,C:\Docs`
                     // gives Location "C:\Docs" and a comma in the path stays in it. The quoted form
                     // is never split. These parsers and the two formats built in AddItem have to
                     // change together.
-                    string[] argument = tempString.Split(new[] {','}, 2);
+                    string[] commandParts = command.Split(new[] {','}, 2);
 
-                    if (argument.Length > 1 && !command.StartsWith("\""))
+                    if (commandParts.Length > 1 && !command.StartsWith("\""))
                     {
-                        items.Location = argument[1];
+                        items.Location = commandParts[1];
                     }
                     else
                     {
@@ -239,16 +238,16 @@ namespace CME_Part1
                     {
                         // The script goes under the common Program Files folder, shared by all
                         // users.
-                        string commonAppdataRoaming = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
+                        string commonProgramFiles = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
 
                         //Creating Required Folder To Save AddToCascadingMenu.vbs File For Command Prompt Access
-                        if (!Directory.Exists(commonAppdataRoaming + "\\ZalroVia\\Right Click Shortcuts Creator"))
+                        if (!Directory.Exists(commonProgramFiles + "\\ZalroVia\\Right Click Shortcuts Creator"))
                         {
-                            Directory.CreateDirectory(commonAppdataRoaming + "\\ZalroVia\\Right Click Shortcuts Creator");
+                            Directory.CreateDirectory(commonProgramFiles + "\\ZalroVia\\Right Click Shortcuts Creator");
                         }
 
                         //Writing AddToCascadingMenu.vbs File
-                        string VBSFilePath = commonAppdataRoaming + "\\ZalroVia\\Right Click Shortcuts Creator" + "\\AddToCascadingMenu.vbs";
+                        string VBSFilePath = commonProgramFiles + "\\ZalroVia\\Right Click Shortcuts Creator" + "\\AddToCascadingMenu.vbs";
                              
                         // The script is rewritten on every menu creation. All "Add To" entries
                         // point at this one file and pass the menu name as an argument.
@@ -582,13 +581,13 @@ namespace CME_Part1
         public Items[] DeleteItem(Items menuitem)
         {
             string itemlist = "";
-            foreach (Items menuitem1 in Menuitems)
+            foreach (Items listedItem in Menuitems)
             {
                 // Items are matched by key name, so only this item is dropped from SubCommands, even
                 // where another item shows the same name.
-                if (menuitem.KeyName != menuitem1.KeyName)
+                if (menuitem.KeyName != listedItem.KeyName)
                 {
-                    itemlist += menuitem1.KeyName + ";";
+                    itemlist += listedItem.KeyName + ";";
                 }
             }
 

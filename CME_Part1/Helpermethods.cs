@@ -100,8 +100,7 @@ namespace CME_Part1
                         }
                         else
                         {
-                            var icon = Properties.Resources.folder;
-                            images.Images.Add(item.Name, icon);
+                            images.Images.Add(item.Name, Properties.Resources.folder);
                         }
 
                         images.ColorDepth = ColorDepth.Depth32Bit;
@@ -145,8 +144,7 @@ namespace CME_Part1
                     }
                     else
                     {
-                        var icon = Properties.Resources.folders;
-                        images.Images.Add(menu.Name, icon);
+                        images.Images.Add(menu.Name, Properties.Resources.folders);
                     }
 
                     images.ColorDepth = ColorDepth.Depth32Bit;
@@ -168,18 +166,18 @@ namespace CME_Part1
         public static bool ItemDetails(ListView listViewMenus, ListView listViewItems)
         {
             // We get the name of the selected item, and search for its matching cascading menu item
-            var s = listViewItems.SelectedItems[0].Text;
+            var selectedName = listViewItems.SelectedItems[0].Text;
             foreach (var item in
                 CascadingMenu.CascadingMenus[listViewMenus.SelectedItems[0].Index].Menuitems)
             {
                 // Matching is by display name, so the first item with this name and a "File" or
                 // "Folder" type is the one edited.
-                if (item.Name == s)
+                if (item.Name == selectedName)
                 {
                     // Type comparison is case-sensitive.
                     if (item.Type == "File")
                     {
-                        var editFileDialog = new EditFileDialog(listViewMenus.SelectedItems[0].Index, s, item.Location,
+                        var editFileDialog = new EditFileDialog(listViewMenus.SelectedItems[0].Index, selectedName, item.Location,
                             item.Arguments, item.Icon);
                         var dlg = editFileDialog.ShowDialog();
                         editFileDialog.Dispose();
@@ -193,7 +191,7 @@ namespace CME_Part1
                     }
                     else if (item.Type == "Folder")
                     {
-                        var editFolderDialog = new EditFolderDialog(listViewMenus.SelectedItems[0].Index, s,
+                        var editFolderDialog = new EditFolderDialog(listViewMenus.SelectedItems[0].Index, selectedName,
                             item.Location, item.Icon);
                         var dlg = editFolderDialog.ShowDialog();
                         editFolderDialog.Dispose();
@@ -210,7 +208,7 @@ namespace CME_Part1
         }
 
         /// <summary>
-        ///     Opens an EditMenuDialog to edit the selected cascading menu information. Regerate the lists on exit
+        ///     Opens an EditMenusDialog to edit the selected cascading menu information. Regenerate the lists on exit
         /// </summary>
         /// <param name="listViewMenus"></param>
         /// <param name="listViewItems"></param>

@@ -14,8 +14,7 @@ namespace CME_Part1
             try
             {
                 // Opens the key for writing, creating it and any missing parent keys if needed.
-                var regKey = Registry.ClassesRoot.CreateSubKey(registryPath);
-                return regKey;
+                return Registry.ClassesRoot.CreateSubKey(registryPath);
             }
             catch (UnauthorizedAccessException)
             {
@@ -52,8 +51,7 @@ namespace CME_Part1
                 {
                     using (var regKey = Registry.ClassesRoot.OpenSubKey(registryPath))
                     {
-                        var valueSared = regKey.GetValue(valueToRead);
-                        return valueSared;
+                        return regKey.GetValue(valueToRead);
                     }
                 }
                 catch
@@ -75,8 +73,7 @@ namespace CME_Part1
                 {
                     using (var regKey = Registry.ClassesRoot.OpenSubKey(registryPath))
                     {
-                        valueNames = regKey.GetValueNames();
-                        return valueNames;
+                        return regKey.GetValueNames();
                     }
                 }
                 catch
@@ -94,8 +91,7 @@ namespace CME_Part1
             {
                 using (var regKey = Registry.ClassesRoot.OpenSubKey(registryPath))
                 {
-                    var subkeyNames = regKey.GetSubKeyNames();
-                    return subkeyNames;
+                    return regKey.GetSubKeyNames();
                 }
             }
 
@@ -113,9 +109,8 @@ namespace CME_Part1
 
         public static bool RegistryValueExist(string registryPath, string valueToCheck)
         {
-            var valueContained = GetValues(registryPath);
             // The name match is ordinal and case-sensitive.
-            return valueContained.Contains(valueToCheck);
+            return GetValues(registryPath).Contains(valueToCheck);
         }
 
         public static int SubkeyCount(string registryPath)
@@ -127,8 +122,7 @@ namespace CME_Part1
                 {
                     using (var regKey = Registry.ClassesRoot.OpenSubKey(registryPath))
                     {
-                        count = regKey.SubKeyCount;
-                        return count;
+                        return regKey.SubKeyCount;
                     }
                 }
                 catch

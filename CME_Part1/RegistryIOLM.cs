@@ -40,9 +40,9 @@ namespace CME_Part1
         /// </summary>
         public static void RegistryValueWriter(string registryPath, string value, string valueToSet = null)
         {
-            using (RegistryKey myregkey1 = Registry.LocalMachine.CreateSubKey(registryPath))
+            using (RegistryKey regKey = Registry.LocalMachine.CreateSubKey(registryPath))
             {
-                myregkey1.SetValue(valueToSet, value);
+                regKey.SetValue(valueToSet, value);
             }
         }
 
@@ -58,8 +58,7 @@ namespace CME_Part1
                 {
                     using (RegistryKey myRegKey = Registry.LocalMachine.OpenSubKey(registryPath))
                     {
-                        object myObject = myRegKey.GetValue(valueToRead);
-                        return myObject;
+                        return myRegKey.GetValue(valueToRead);
                     }
                 }
                 catch
@@ -85,8 +84,7 @@ namespace CME_Part1
                 {
                     using (RegistryKey myRegKey = Registry.LocalMachine.OpenSubKey(registryPath))
                     {
-                        output = myRegKey.GetValueNames();
-                        return output;
+                        return myRegKey.GetValueNames();
                     }
                 }
                 catch
@@ -109,8 +107,7 @@ namespace CME_Part1
             {
                 using (RegistryKey myRegKey = Registry.LocalMachine.OpenSubKey(registryPath))
                 {
-                    string[] output = myRegKey.GetSubKeyNames();
-                    return output;
+                    return myRegKey.GetSubKeyNames();
                 }
             }
             else
@@ -162,8 +159,7 @@ namespace CME_Part1
                 {
                     using (RegistryKey myRegKey = Registry.LocalMachine.OpenSubKey(registryPath))
                     {
-                        count = myRegKey.SubKeyCount;
-                        return count;
+                        return myRegKey.SubKeyCount;
                     }
                 }
                 catch
