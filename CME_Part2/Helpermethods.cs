@@ -46,12 +46,11 @@ namespace CME_Part2
                 string arguments = "";
                 if (path_file_end != -1 && path_arguments.Length >= path_file_end + 2)
                     arguments = path_arguments.Substring(path_file_end + 2);
-                var text = path_arguments;
                 char[] delimiters =
                 {
                     ','
                 };
-                string[] parts = text.Split(delimiters, 2);
+                string[] parts = path_arguments.Split(delimiters, 2);
                 string path = path_arguments;
                 // In the explorer form, the text after the first comma is the target, commas and
                 // all. The quoted form is never split.
@@ -99,9 +98,9 @@ namespace CME_Part2
             string fileExtName = fileExt;
             if (fileExt.StartsWith("."))
             {
-                using (RegistryKey extCo = Registry.ClassesRoot.OpenSubKey(fileExt))
-                    if (extCo != null && extCo.GetValue(null) != null)
-                        fileExtName = extCo.GetValue(null).ToString();
+                using (RegistryKey extKey = Registry.ClassesRoot.OpenSubKey(fileExt))
+                    if (extKey != null && extKey.GetValue(null) != null)
+                        fileExtName = extKey.GetValue(null).ToString();
             }
             else
             {
@@ -159,19 +158,19 @@ namespace CME_Part2
                                         // An .exe serves as its own icon. Other files use the
                                         // DefaultIcon of their class, falling back to the path
                                         // itself.
-                                        string exeExt = Path.GetExtension(path);
-                                        string exeName = "";
-                                        if (exeExt != ".exe")
+                                        string extension = Path.GetExtension(path);
+                                        string defaultIcon = "";
+                                        if (extension != ".exe")
                                         {
-                                            string fileExtName = generate_fileExtName(exeExt);
-                                            using (RegistryKey icon_co =
+                                            string fileExtName = generate_fileExtName(extension);
+                                            using (RegistryKey icon_key =
                                                 Registry.ClassesRoot.OpenSubKey(fileExtName + "\\DefaultIcon"))
-                                                if (icon_co != null)
-                                                    exeName = Convert.ToString(icon_co.GetValue(null));
+                                                if (icon_key != null)
+                                                    defaultIcon = Convert.ToString(icon_key.GetValue(null));
                                         }
 
                                         registry_value_writer($"Directory\\Background\\shell\\{name}",
-                                            exeName != "" ? exeName : path, "icon");
+                                            defaultIcon != "" ? defaultIcon : path, "icon");
                                         break;
                                     }
 
@@ -220,7 +219,7 @@ namespace CME_Part2
         {
             listviewItems.Items.Clear();
 
-            ImageList h_imgs = new ImageList();
+            ImageList images = new ImageList();
 
             string[] subkeys = get_subkeys("Directory\\Background\\shell");
             if (subkeys != null)
@@ -245,7 +244,7 @@ namespace CME_Part2
                                 if (path_orig != null)
                                 {
                                     string icon_p = "";
-                                    string path_orginal = path_orig.ToString();
+                                    string path_original = path_orig.ToString();
                                     if (icon_path != null) icon_p = icon_path.ToString();
                                     // Image choice follows this order. The shell32 folder icon
                                     // shows the folder image, and an existing icon file shows its
@@ -258,39 +257,38 @@ namespace CME_Part2
                                         if (File.Exists(icon_p))
                                         {
                                             using (Icon icon = Icon.ExtractAssociatedIcon(icon_p))
-                                                h_imgs.Images.Add(subkey, icon);
+                                                images.Images.Add(subkey, icon);
                                         }
                                         else
                                         {
-                                            if (path_orginal.Contains("explorer /root,"))
+                                            if (path_original.Contains("explorer /root,"))
                                             {
                                                 char[] delimiters =
                                                 {
                                                     ','
                                                 };
-                                                path_orginal = path_orginal.Split(delimiters, 2)[1];
-                                                if (File.Exists(path_orginal))
+                                                path_original = path_original.Split(delimiters, 2)[1];
+                                                if (File.Exists(path_original))
                                                 {
-                                                    using (Icon icon = Icon.ExtractAssociatedIcon(path_orginal))
-                                                        h_imgs.Images.Add(subkey, icon);
+                                                    using (Icon icon = Icon.ExtractAssociatedIcon(path_original))
+                                                        images.Images.Add(subkey, icon);
                                                 }
                                             }
                                             else
-                                                h_imgs.Images.Add(subkey, Resources.warning_16);
+                                                images.Images.Add(subkey, Resources.warning_16);
                                         }
                                     }
                                     else
                                     {
-                                        Image img = Resources.folder;
-                                        h_imgs.Images.Add(subkey, img);
+                                        images.Images.Add(subkey, Resources.folder);
                                     }
 
 
                                     // Assigned only once an entry is added, so an empty result
                                     // leaves the previous image list on the view.
-                                    h_imgs.ColorDepth = ColorDepth.Depth32Bit;
-                                    listviewItems.LargeImageList = h_imgs;
-                                    listviewItems.SmallImageList = h_imgs;
+                                    images.ColorDepth = ColorDepth.Depth32Bit;
+                                    listviewItems.LargeImageList = images;
+                                    listviewItems.SmallImageList = images;
 
                                     ListViewItem itm = new ListViewItem(subkey);
                                     // Must equal the key used in Images.Add above for the entry's

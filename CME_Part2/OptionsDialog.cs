@@ -32,13 +32,11 @@ namespace CME_Part2
             // HKEY_CLASSES_ROOT needs rights to change machine-wide locations.
             string commonFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
             // CreateDirectory also creates the missing "ZalroVia" parent folder.
-            bool directory_based = Directory.Exists(commonFolder + @"\ZalroVia\Right Click Shortcuts Creator");
-            if (!directory_based)
+            if (!Directory.Exists(commonFolder + @"\ZalroVia\Right Click Shortcuts Creator"))
                 Directory.CreateDirectory(commonFolder + @"\ZalroVia\Right Click Shortcuts Creator");
             string scriptPath = commonFolder + @"\ZalroVia\Right Click Shortcuts Creator\AddToRightClickScript.vbs";
             
-            bool checkbox_based = checkBoxRightClick.Checked;
-            if (checkbox_based)
+            if (checkBoxRightClick.Checked)
             {
                 //Right Click Inclusion
                 var winVersion = Environment.OSVersion;
@@ -142,8 +140,7 @@ namespace CME_Part2
             {
                 // Turning the option off removes the script and both menu keys. Keys that are
                 // already missing are skipped.
-                bool fileExist = File.Exists(scriptPath);
-                if (fileExist)
+                if (File.Exists(scriptPath))
                 {
                     File.Delete(scriptPath);
                 }

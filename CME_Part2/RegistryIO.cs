@@ -14,23 +14,19 @@ namespace CME_Part2
         // Creates key if it already does not exist and returns RegistryKey
         public static RegistryKey registry_key_writer(string registryPath)
         {
-            RegistryKey key;
             try
             {
                 // CreateSubKey opens the key if it exists or creates it otherwise. Any failure
                 // gives null, so callers must check for it.
-                key = Registry.ClassesRoot.CreateSubKey(registryPath);
-                return key;
+                return Registry.ClassesRoot.CreateSubKey(registryPath);
             }
             catch (UnauthorizedAccessException)
             {
-                key = null;
-                return key;
+                return null;
             }
             catch
             {
-                key = null;
-                return key;
+                return null;
             }
         }
         /// <summary>
@@ -61,8 +57,7 @@ namespace CME_Part2
             {
                 using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(registryPath))
                 {
-                    Object myObject = key.GetValue(valueToRead);
-                    return myObject;
+                    return key.GetValue(valueToRead);
                 }
             }
             catch
@@ -84,8 +79,7 @@ namespace CME_Part2
             {
                 using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(registryPath))
                 {
-                    childValue = key.GetValueNames();
-                    return childValue;
+                    return key.GetValueNames();
                 }
             }
 
@@ -108,8 +102,7 @@ namespace CME_Part2
             {
                 using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(registryPath))
                 {
-                    String[] subKeys = key.GetSubKeyNames();
-                    return subKeys;
+                    return key.GetSubKeyNames();
                 }
             }
             else
@@ -141,10 +134,8 @@ namespace CME_Part2
         // check if a given value exists
         public static bool registry_value_exist(string registryPath, string valueToCheck)
         {
-            String[] valuesName = get_values(registryPath);
-
             // The value name must match one of the names exactly.
-            if (valuesName.Contains(valueToCheck))
+            if (get_values(registryPath).Contains(valueToCheck))
             {
                 return true;
             }
@@ -165,8 +156,7 @@ namespace CME_Part2
                 {
                     using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(registryPath))
                     {
-                        subKeyCount = key.SubKeyCount;
-                        return subKeyCount;
+                        return key.SubKeyCount;
                     }
                 }
                 catch
