@@ -64,9 +64,7 @@ namespace CME_Part2
                 {
                     using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
                     {
-                        object value = registryKey.GetValue(valueToRead);
-
-                        return value;
+                        return registryKey.GetValue(valueToRead);
                     }
                 }
 
@@ -99,9 +97,7 @@ namespace CME_Part2
                 {
                     using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
                     {
-                        values = registryKey.GetValueNames();
-
-                        return values;
+                        return registryKey.GetValueNames();
                     }
                 }
                 catch
@@ -133,9 +129,7 @@ namespace CME_Part2
 
                 using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
                 {
-                    string[] values = registryKey.GetSubKeyNames();
-
-                    return values;
+                    return registryKey.GetSubKeyNames();
                 }
             }
 
@@ -162,9 +156,7 @@ namespace CME_Part2
         public static bool registry_value_exist(string registryPath, string valueToCheck)
         {
 
-            string[] currentvalues = get_values(registryPath);
-
-            if (currentvalues.Contains(valueToCheck))
+            if (get_values(registryPath).Contains(valueToCheck))
             {
                 return true;
             }
@@ -185,9 +177,7 @@ namespace CME_Part2
                 {
                     using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
                     {
-                        count = registryKey.SubKeyCount;
-
-                        return count;
+                        return registryKey.SubKeyCount;
                     }
                 }
                 catch
@@ -276,13 +266,9 @@ namespace CME_Part2
                 command = commandValue.ToString();
 
 
-                int LastIndex;
+                int LastIndex = command.LastIndexOf("\"");
 
-                LastIndex = command.LastIndexOf("\"");
-
-                string arguments;
-
-                arguments = "";
+                string arguments = "";
 
 
                 // Arguments are taken to start two characters past the last quote, skipping the
@@ -319,8 +305,8 @@ namespace CME_Part2
                 if (arguments != "" || File.Exists(command))
                 {
 
-                    EditFileDialog newitem = new EditFileDialog(itemName, command , arguments , iconValue);
-                    DialogResult dr = newitem.ShowDialog();
+                    EditFileDialog editFileDialog = new EditFileDialog(itemName, command , arguments , iconValue);
+                    DialogResult dr = editFileDialog.ShowDialog();
 
                     if (dr == DialogResult.OK)
                     {
@@ -332,8 +318,8 @@ namespace CME_Part2
                 } else if (Directory.Exists(command))
                 {
 
-                    EditFolderDialog newitem = new EditFolderDialog(itemName, command, iconValue);
-                    DialogResult dr = newitem.ShowDialog();
+                    EditFolderDialog editFolderDialog = new EditFolderDialog(itemName, command, iconValue);
+                    DialogResult dr = editFolderDialog.ShowDialog();
 
                     if (dr == DialogResult.OK)
                     {
@@ -356,27 +342,27 @@ namespace CME_Part2
 
         public static String generate_fileExtName(string fileExt)
         {
-            string protogID = fileExt;
+            string progId = fileExt;
             // Only names starting with a dot are treated as extensions. The key is only opened for
             // reading, and the extension is returned unchanged when the key is missing or has no
             // default value.
             if (fileExt.StartsWith("."))
             {
-                using (RegistryKey testKey = Registry.ClassesRoot.OpenSubKey(fileExt))
+                using (RegistryKey extKey = Registry.ClassesRoot.OpenSubKey(fileExt))
                 {
-                    if (testKey != null && testKey.GetValue(null) != null)
+                    if (extKey != null && extKey.GetValue(null) != null)
                     {
-                        protogID = testKey.GetValue(null).ToString();
+                        progId = extKey.GetValue(null).ToString();
 
                     }
                 }
             }
             else
             {
-                protogID = fileExt;
+                progId = fileExt;
             }
 
-            return protogID;
+            return progId;
 
         }
         public static void add_item(string name, string path,string icon ="",string arguments ="", string type = "folder", Boolean overwrite = false, string previousName = null)
@@ -456,12 +442,12 @@ namespace CME_Part2
                                                 // the icon.
                                                 pathIcon = helpermethods.generate_fileExtName(ext);
 
-                                                using (RegistryKey aModuleName = Registry.ClassesRoot.OpenSubKey(pathIcon+ @"\DefaultIcon"))
+                                                using (RegistryKey iconKey = Registry.ClassesRoot.OpenSubKey(pathIcon+ @"\DefaultIcon"))
                                                 {
-                                                    if (aModuleName != null)
+                                                    if (iconKey != null)
                                                     {
 
-                                                        pathIcon = Convert.ToString(aModuleName.GetValue(null));
+                                                        pathIcon = Convert.ToString(iconKey.GetValue(null));
 
 
                                                     }
@@ -545,14 +531,14 @@ namespace CME_Part2
         {
             listview_items.Items.Clear();
 
-            ImageList imageList1 = new ImageList();
+            ImageList images = new ImageList();
 
 
-            string[] values = registryIO.get_subkeys(@"Directory\Background\shell");
+            string[] subkeys = registryIO.get_subkeys(@"Directory\Background\shell");
 
-            if (values != null)
+            if (subkeys != null)
             {
-                foreach (var item in values)
+                foreach (var item in subkeys)
                 {
 
 
@@ -564,15 +550,15 @@ namespace CME_Part2
                     {
 
 
-                        string[] items = registryIO.get_subkeys(@"Directory\Background\shell\" + item);
+                        string[] itemSubkeys = registryIO.get_subkeys(@"Directory\Background\shell\" + item);
 
 
-                        if (items != null)
+                        if (itemSubkeys != null)
                         {
 
 
 
-                            if (items.Contains("command"))
+                            if (itemSubkeys.Contains("command"))
                             {
 
 
@@ -600,7 +586,7 @@ namespace CME_Part2
                                     }
 
 
-                                    var appIcon = null as System.Drawing.Icon;
+                                    System.Drawing.Icon appIcon;
 
 
                                     if (iconValue != @"%SystemRoot%\System32\shell32.dll,4")
@@ -615,7 +601,7 @@ namespace CME_Part2
                                         if (File.Exists(iconValue))
                                         {
                                             using (appIcon = System.Drawing.Icon.ExtractAssociatedIcon(iconValue))
-                                                imageList1.Images.Add(item, appIcon);
+                                                images.Images.Add(item, appIcon);
 
                                         }
                                         else
@@ -633,13 +619,13 @@ namespace CME_Part2
                                                 {
 
                                                     using (appIcon = System.Drawing.Icon.ExtractAssociatedIcon(command))
-                                                        imageList1.Images.Add(item, appIcon);
+                                                        images.Images.Add(item, appIcon);
 
                                                 }
                                             }
                                             else
                                             {
-                                                imageList1.Images.Add(item, Properties.Resources.warning_16);
+                                                images.Images.Add(item, Properties.Resources.warning_16);
 
                                             }
 
@@ -651,9 +637,7 @@ namespace CME_Part2
                                     else
                                     {
 
-                                        Image img = Properties.Resources.folder;
-
-                                        imageList1.Images.Add(item, img);
+                                        images.Images.Add(item, Properties.Resources.folder);
                                     }
 
 
@@ -662,9 +646,9 @@ namespace CME_Part2
                                     // A new ImageList is built on every refresh and reassigned for
                                     // each item; each image is keyed by the subkey name so
                                     // ImageKey can find it.
-                                    imageList1.ColorDepth = ColorDepth.Depth32Bit;
-                                    listview_items.LargeImageList = imageList1;
-                                    listview_items.SmallImageList = imageList1;
+                                    images.ColorDepth = ColorDepth.Depth32Bit;
+                                    listview_items.LargeImageList = images;
+                                    listview_items.SmallImageList = images;
 
 
 

@@ -53,13 +53,12 @@ internal sealed class RegistryHelper
     {
         // Returns null both when the value name is absent and when reading fails, so a stored
         // value and a missing one are only told apart by calling ValueExists first.
-        if (ValueExists(location, value)) { RegistryKey key;
+        if (ValueExists(location, value)) {
             try
             {
-                using (key = Registry.ClassesRoot.OpenSubKey(location))
+                using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(location))
                 {
-                    object rValue = key.GetValue(value);
-                    return rValue;
+                    return key.GetValue(value);
                 }
             }
             catch { return null; }
@@ -73,22 +72,21 @@ internal sealed class RegistryHelper
     /// </summary>
     /// <param name="location">String - Subkey name</param>
     /// <returns>String[]</returns>
-    public static string[] GetValueNames2(string location)
+    public static string[] GetValueNames(string location)
     {
-        string[] products = new string[0];
+        string[] names = new string[0];
         if (KeyExists(location))
         {
             try
             {
                 using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(location))
                 {
-                    products = key.GetValueNames();
-                    return products;
+                    return key.GetValueNames();
                 }
             }
-            catch { return products; }
+            catch { return names; }
         }
-        else { return products; }
+        else { return names; }
 
     }
 
@@ -97,9 +95,9 @@ internal sealed class RegistryHelper
     /// </summary>
     /// <param name="location">String - Subkey name</param>
     /// <returns>String[]</returns>
-    public static string[] GetSubKeyNames2(string location)
+    public static string[] GetSubKeyNames(string location)
     {
-        // Unlike GetValueNames2, this returns null rather than an empty array when the key is
+        // Unlike GetValueNames, this returns null rather than an empty array when the key is
         // missing, so callers must check for null before iterating.
         if (KeyExists(location))
         {
@@ -107,8 +105,7 @@ internal sealed class RegistryHelper
             // reaches the caller.
             using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(location))
             {
-                string[] products = key.GetSubKeyNames();
-                return products;
+                return key.GetSubKeyNames();
             }
         }
         else { return null; }
@@ -127,8 +124,7 @@ internal sealed class RegistryHelper
         {
             if (key != null)
             {
-                if (key != null) { return true; }
-                else { return false; }
+                return true;
             }
             else { return false; }
         }
@@ -142,9 +138,9 @@ internal sealed class RegistryHelper
     /// <returns>bool</returns>
     public static bool ValueExists(string location, string value)
     {
-        // GetValueNames2 never returns null, so a missing key gives an empty array and this
+        // GetValueNames never returns null, so a missing key gives an empty array and this
         // returns false instead of throwing.
-        if (GetValueNames2(location).Contains(value)) { return true; }
+        if (GetValueNames(location).Contains(value)) { return true; }
         else { return false; }
     }
 
@@ -164,8 +160,7 @@ internal sealed class RegistryHelper
             {
                 using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(location))
                 {
-                    count = key.SubKeyCount;
-                    return count;
+                    return key.SubKeyCount;
                 }
             }
             catch { return count; }
